@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DebugCount : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+}

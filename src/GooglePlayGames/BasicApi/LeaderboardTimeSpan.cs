@@ -1,0 +1,12 @@
+namespace GooglePlayGames.BasicApi
+{
+    /// <summary>
+    /// Numbering starts at 1, so the default value 0 matches no member.
+    /// </summary>
+    public enum LeaderboardTimeSpan
+    {
+        Daily = 1,
+        Weekly = 2,
+        AllTime = 3,
+    }
+}

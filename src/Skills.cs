@@ -1,0 +1,12 @@
+/// <summary>
+/// Values follow declaration order, starting with Health at 0.
+/// </summary>
+public enum Skills
+{
+	Health,
+	Melee,
+	Ranged,
+	RangedAmount,
+	Bonus,
+	Coins
+}
