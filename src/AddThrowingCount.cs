@@ -19,10 +19,10 @@ public class AddThrowingCount : MonoBehaviour
 
 	private void Start()
 	{
-		if (_despawnPoolName != AvailablePools.NONE)
+		if (_despawnPoolName != AvailablePools.None)
 			_despawnPool = PoolManager.Instance.Pools[_despawnPoolName.ToString()];
 
-		if (_particlesPoolName != AvailablePools.NONE)
+		if (_particlesPoolName != AvailablePools.None)
 			_particlesPool = PoolManager.Instance.Pools[_particlesPoolName.ToString()];
 	}
 

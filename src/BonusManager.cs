@@ -24,10 +24,10 @@ public class BonusManager : MonoBehaviour
 
 	private void Start()
 	{
-		if (_healthPotionPoolName != AvailablePools.NONE)
+		if (_healthPotionPoolName != AvailablePools.None)
 			_healthPotionPool = PoolManager.Instance.Pools[_healthPotionPoolName.ToString()];
 
-		if (_throwingPoolName != AvailablePools.NONE)
+		if (_throwingPoolName != AvailablePools.None)
 			_throwingPool = PoolManager.Instance.Pools[_throwingPoolName.ToString()];
 	}
 

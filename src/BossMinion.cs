@@ -85,7 +85,7 @@ public class BossMinion : MonoBehaviour
     private void InitPool()
     {
         // Default means no particles, and the pool stays null, which SpawnParticles checks for.
-        if (_spawnParticlesPoolName != AvailablePools.Default)
+        if (_spawnParticlesPoolName != AvailablePools.None)
         {
             _spawnParticlesPool = Singleton<PoolManager>.Instance.Pools[_spawnParticlesPoolName.ToString()];
         }

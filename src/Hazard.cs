@@ -43,7 +43,7 @@ public class Hazard : MonoBehaviour
 	{
 		_pushHeight = pushHeight;
 		
-		if (_particleOnHit && _particlesPoolName == AvailablePools.Empty)
+		if (_particleOnHit && _particlesPoolName == AvailablePools.None)
 		{
 			Debug.LogError("Assign Particles Pool Name in " + gameObject);
 		}
@@ -87,13 +87,13 @@ public class Hazard : MonoBehaviour
 
 	private void Start()
 	{
-		if (_particlesPoolName != AvailablePools.Empty)
+		if (_particlesPoolName != AvailablePools.None)
 		{
 			// The enum name must match a key in PoolManager.Pools.
 			_particlesPool = PoolManager.Instance.Pools[_particlesPoolName.ToString()];
 		}
 
-		if (_despawnPoolName != AvailablePools.Empty)
+		if (_despawnPoolName != AvailablePools.None)
 		{
 			_despawnPool = PoolManager.Instance.Pools[_despawnPoolName.ToString()];
 		}

@@ -70,7 +70,7 @@ public class PlayerMeshManager : Singleton<PlayerMeshManager>
 
     private void OnPlayerMeshChange(UIStartScreenChangePlayerMeshArgs uiStartScreenChangePlayerMeshArgs)
     {
-        if (uiStartScreenChangePlayerMeshArgs.PlayerMeshChange == StartScreenChangePlayerMesh.Previous)
+        if (uiStartScreenChangePlayerMeshArgs.PlayerMeshChange == UIStartScreen.PlayerMeshChange.Previous)
         {
             --_selectedPlayerMeshIndex;
 

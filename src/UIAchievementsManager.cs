@@ -93,7 +93,7 @@ public class UIAchievementsManager : Singleton < UIAchievementsManager >
 	}
 
     /// <summary>
-    /// Each call adds another listener to every unrewarded button.
+    /// Each call replaces the listener on every unrewarded button, so a click pays once.
     /// </summary>
     public void InitAchievements() {
         foreach ( var achievementsController in Singleton < AchievementsManager >.Instance.Achievements ) {
@@ -123,6 +123,7 @@ public class UIAchievementsManager : Singleton < UIAchievementsManager >
                 // The local copy gives each lambda its own key, whatever the compiler's foreach
                 // capture rules.
                 KeyValuePair < AchievementsType, Achievement > achievement = achievementsController;
+                _uiAchievementsDictionary[achievementsController.Key].TakeRewardButton.onClick.RemoveAllListeners();
                 _uiAchievementsDictionary[achievementsController.Key].TakeRewardButton.onClick.AddListener(
                     () => TakeReward( achievement.Key ) );
             }

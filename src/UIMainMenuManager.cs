@@ -160,6 +160,10 @@ public class UIMainMenuManager : MonoBehaviour
         StartScreen();
 
 		CheckSkillsButtonHighlight();
+
+		CheckPremiumPopupQuery();
+
+		CheckGoPremium();
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ public class UIStartScreen : MonoBehaviour
     
     private void OnChangeLanguage(LanguageManager thisLanguageManager)
     {
-        var characterNameText = LanguageManager.Instance.GetTextValue(string.Format(CharacterNameLocalizedFormat, 2));
+        var characterNameText = LanguageManager.Instance.GetTextValue(string.Format(CharacterNameLocalizedFormat, PlayerMeshManager.Instance.SelectedPlayerMeshIndex));
 
         _characterNameText.text = characterNameText;
     }
