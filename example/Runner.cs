@@ -79,9 +79,16 @@ namespace Example
 				case "wait":
 					Host.Run(Number(arg));
 					break;
+				case "type":
+					InputField field = Host.FindAll<InputField>().FirstOrDefault(f => f.name == words[1]);
+					if (field == null) _out.WriteLine("no input field " + words[1]);
+					else field.text = string.Join(" ", words.Skip(2));
+					break;
 				case "texts":
 					foreach (Text text in Host.FindAll<Text>().Where(t => t.enabled))
 						_out.WriteLine(text.name + ": " + text.text);
+					foreach (InputField input in Host.FindAll<InputField>())
+						_out.WriteLine(input.name + ": " + input.text);
 					break;
 				case "prefs":
 					_out.WriteLine(arg + " = " + PlayerPrefs.Show(arg));

@@ -13,6 +13,7 @@ namespace Example
 		private static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>
 		{
 			{ "boot", BootScene.Create },
+			{ "login", LoginScene.Create },
 		};
 
 		private static bool _registered;

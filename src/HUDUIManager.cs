@@ -225,7 +225,7 @@ public class HUDUIManager : Singleton<HUDUIManager>
     {
         Cursor.visible = true;
         Time.timeScale = 0;
-        _diedPopupText.text = LanguageManager.Instance.GetTextValue(string.Format(YouDiedTextLocalizedKeyFormat, Random.Range(0, YouDiedTextCount - 1)));
+        _diedPopupText.text = LanguageManager.Instance.GetTextValue(string.Format(YouDiedTextLocalizedKeyFormat, Random.Range(0, YouDiedTextCount)));
         _diedPopup.SetActive(true);
         _toggleOnPause.SetActive(false);
     }

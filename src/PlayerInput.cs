@@ -136,6 +136,8 @@ public class PlayerInput : Singleton<PlayerInput>
             return;
 
         HandleKeyboardInput();
+
+        HandleSwipes();
     }
 
     /// <summary>
