@@ -13,6 +13,10 @@ namespace Example
 		private static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>
 		{
 			{ "boot", BootScene.Create },
+			{ "main_menu", MainMenuScene.Create },
+			{ "BonusProtLevel1", BonusLevelScene.Create },
+			{ "level_1", LevelScene.Create },
+			{ "levelmap", LevelMapScene.Create },
 			{ "login", LoginScene.Create },
 		};
 

@@ -172,7 +172,7 @@ public class LevelMapManager : Singleton<LevelMapManager>
     /// </summary>
     private void SetBonusLevelMat()
     {
-        // Does nothing unless IsOnLevelMap is set; the renderer materials are then left untouched.
+        // Start sets IsOnLevelMap once has3stars is filled; before that the materials are left untouched.
         if (IsOnLevelMap)
         {
             if (has3stars[0] && has3stars[1] && has3stars[2] && has3stars[3] && has3stars[4])
@@ -251,6 +251,8 @@ public class LevelMapManager : Singleton<LevelMapManager>
         _playerAnimator.SetTrigger(_idleAnimationKey);
 
         SetLevelMapButtonsUnlockedMaterialWithStars();
+        IsOnLevelMap = true;
+        SetBonusLevelMat();
     }
 
     /// <summary>
@@ -288,6 +290,7 @@ public class LevelMapManager : Singleton<LevelMapManager>
                 {
                     runesGoalStarIsAchieved = true;
                 }
+                has3stars[i] = killGoalStarIsAchieved && coinsGoalStarIsAchieved && runesGoalStarIsAchieved;
             }
 
             _levelMeshRenderers[i].material = _unlockedMaterialsWithStars[GetUunlockedMaterialsWithStarsIndex(killGoalStarIsAchieved, coinsGoalStarIsAchieved, runesGoalStarIsAchieved)];

@@ -77,6 +77,7 @@ public class UILevelCompleted : Singleton<UILevelCompleted>
 
         if(isBonusLevel)
         {
+            Time.timeScale = 1;
             SceneLoadingManager.LoadScene("levelmap");
 
             return;

@@ -23,7 +23,7 @@ namespace UnityEngine
 		internal bool destroyed;
 		internal bool destroyScheduled;
 
-		public string name { get; set; }
+		public virtual string name { get; set; }
 
 		public int GetInstanceID() { return _id; }
 
@@ -170,6 +170,8 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		/// <summary>A component's name is its GameObject's.</summary>
+		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
 
 		public bool CompareTag(string t) { return gameObject.tag == t; }
 

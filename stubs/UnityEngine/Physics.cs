@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's 3D physics, plain: axis-aligned boxes from Box, Sphere and Capsule
-// colliders, Rigidbody velocity with gravity and forces, bodies pushed out of solid colliders, simple friction,
+// colliders, Rigidbody velocity with gravity and forces, bodies pushed out of solid colliders, simple friction, the layer collision matrix,
 // trigger and collision messages, and raycasts against the boxes. No rotation physics.
 using System;
 using System.Collections.Generic;
@@ -149,6 +149,7 @@ namespace UnityEngine
 		private const float Skin = 0.001f;
 
 		private static readonly HashSet<(Collider, Collider)> _ignored = new HashSet<(Collider, Collider)>();
+		private static readonly HashSet<(int, int)> _ignoredLayers = new HashSet<(int, int)>();
 		private static HashSet<(Collider, Collider)> _triggers = new HashSet<(Collider, Collider)>();
 		private static HashSet<(Collider, Collider)> _contacts = new HashSet<(Collider, Collider)>();
 
@@ -160,11 +161,22 @@ namespace UnityEngine
 			else { _ignored.Remove((a, b)); _ignored.Remove((b, a)); }
 		}
 
-		private static bool Ignored(Collider a, Collider b) { return _ignored.Contains((a, b)); }
+		/// <summary>The layer collision matrix of the project's physics settings (set by the start program).</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) { _ignoredLayers.Add((layer1, layer2)); _ignoredLayers.Add((layer2, layer1)); }
+			else { _ignoredLayers.Remove((layer1, layer2)); _ignoredLayers.Remove((layer2, layer1)); }
+		}
+
+		private static bool Ignored(Collider a, Collider b)
+		{
+			return _ignored.Contains((a, b)) || _ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer));
+		}
 
 		internal static void Reset()
 		{
 			_ignored.Clear();
+			_ignoredLayers.Clear();
 			_triggers.Clear();
 			_contacts.Clear();
 		}
