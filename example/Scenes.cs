@@ -13,6 +13,7 @@ namespace Example
 		private static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>
 		{
 			{ "boot", BootScene.Create },
+			{ "level_15", BossScene.Create },
 			{ "main_menu", MainMenuScene.Create },
 			{ "BonusProtLevel1", BonusLevelScene.Create },
 			{ "level_1", LevelScene.Create },

@@ -270,11 +270,13 @@ public class AchievementsManager : Singleton<AchievementsManager>
         
         PlayerPrefs.SetInt(Achievements[achievementsType].CurrentProgressPlayerPrefsKey, Achievements[achievementsType].CurrentProgress);
 
+        if (UIAchievementsManager.Instance != null)
+            UIAchievementsManager.Instance.InitAchievements();
+
         if (Achievements[achievementsType].CurrentProgress >= Achievements[achievementsType].GoalProgress)
         {
             if (UIAchievementsManager.Instance != null)
             {
-                UIAchievementsManager.Instance.InitAchievements();
                 UIAchievementsManager.Instance.AnimateButton(true);
             }
             

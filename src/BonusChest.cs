@@ -52,6 +52,9 @@ public class BonusChest : Singleton<BonusChest>
 		{
 			if (!BonusChestManager.Instance.AdShown)
 				_adIcon.SetActive(true);
+
+			// The manager may have started its restore before this listened to OnInitRestore.
+			OnInitRestore();
 		}
 	}
 

@@ -121,13 +121,14 @@ public class Inventory : Singleton<Inventory>
 
 	void OnRespawnRunesClick()
 	{
+		Runes -= _respawnRunesCost;
 		if (OnRespawnedRunes != null)
 		{
 			OnRespawnedRunes();
 		}
 		if (OnRespawnCostChanged != null)
 		{
-			// After a respawn the announced cost is 0; _respawnRunesCost is not used here.
+			// After a respawn the announced cost is 0.
 			OnRespawnCostChanged(new RespawnCostChangedArgs(0));
 		}
 	}

@@ -111,7 +111,7 @@ public class Notificator : Singleton<Notificator>
     private void SetNotChest()
     {
         var startTime = DateTime.FromBinary(Convert.ToInt64(
-                    PlayerPrefs.GetString("BonusChestRestoreStartDateTime")));
+                    PlayerPrefs.GetString("BonusChestRestoreStartDateTime", "0")));
         var endTime = startTime.AddHours(18);
         if (endTime < DateTime.Now)     //The chest is already opened
             return;

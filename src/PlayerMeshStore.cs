@@ -66,7 +66,7 @@ public class PlayerMeshStore : MonoBehaviour
 
     private void OnPlayerMeshLoaded(PlayerMeshLoadedArgs playerMeshLoadedArgs)
     {
-
+        _selectedPlayerMeshIndex = playerMeshLoadedArgs.Index ?? _selectedPlayerMeshIndex;
     }
 
     private void InitDefaultPlayerMesh()

@@ -11,7 +11,7 @@ public class SetWeapon : Singleton<SetWeapon>
     {
         if (PlayerPrefs.GetInt("MainWeaponEquippedType", -1) != -1)
         {
-            VisualEquip(PlayerPrefs.GetInt("MainWeaponEquippedType"), 0);
+            VisualEquip(PlayerPrefs.GetInt("MainWeaponEquippedType"), PlayerPrefs.GetInt("MainWeaponEquippedIndex", 0));
         }
         else
         {

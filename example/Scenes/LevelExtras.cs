@@ -7,7 +7,7 @@ namespace Example
 {
 	/// <summary>
 	/// The level's traps, props, checkpoints, tutorials, rune obelisk, the popups they open and the goal, to the right
-	/// of the common path: on level 1's ground from x 56 to 148, then two pits bridged by breaking platforms over
+	/// of the common path: on level 1's ground from x 66 to 149, then two pits bridged by breaking platforms over
 	/// deadly water, and the goal at x 205.
 	/// </summary>
 	public static class LevelExtras
@@ -22,7 +22,7 @@ namespace Example
 			Solid("Ground3", world, new Vector3(205f, -0.5f, 0f), new Vector3(42f, 1f, 4f), GroundLayer);
 			parts.Goal.transform.position = new Vector3(205f, 1f, 0f);
 
-			Checkpoint(world, "Checkpoint1", 58f);
+			Checkpoint(world, "Checkpoint1", 68f);
 			Hazards(parts);
 			Pickups(parts);
 			PlateAndGate(world);
@@ -30,8 +30,8 @@ namespace Example
 			RuneObelisk(parts);
 			Rope(parts);
 			OneWayPlatform(world);
-			Solid("IceFloor", world, new Vector3(137f, -0.24f, 0f), new Vector3(8f, 0.5f, 4f), IceLayer);
-			Checkpoint(world, "Checkpoint2", 146f);
+			Solid("IceFloor", world, new Vector3(145.5f, -0.24f, 0f), new Vector3(7f, 0.5f, 4f), IceLayer);
+			Checkpoint(world, "Checkpoint2", 156f);
 			Pits(parts);
 			Tutorials(parts);
 			HeroEffects(parts);
@@ -79,9 +79,9 @@ namespace Example
 		private static void Hazards(LevelParts parts)
 		{
 			Transform world = parts.World;
-			TriggerHazard(Zone("Spikes", world, new Vector3(63f, 0.3f, 0f), new Vector3(1.2f, 0.6f, 4f)), 10, "spikes_hit");
+			TriggerHazard(Zone("Spikes", world, new Vector3(73f, 0.3f, 0f), new Vector3(1.2f, 0.6f, 4f)), 10, "spikes_hit");
 
-			GameObject potion = Zone("HealPotion", world, new Vector3(67f, 0.8f, 0f), new Vector3(0.6f, 0.6f, 0.6f));
+			GameObject potion = Zone("HealPotion", world, new Vector3(77f, 0.8f, 0f), new Vector3(0.6f, 0.6f, 0.6f));
 			TriggerHazard(potion, 0, "potion_pickup", "isHealPotion", true, "_deactivateOnHit", potion);
 
 			// The pooled icicle: it falls, hurts what it meets (the ground too) and goes back to its pool with a splinter burst.
@@ -90,9 +90,9 @@ namespace Example
 				Add<Rigidbody>(go);
 				Box(go, new Vector3(0.4f, 1f, 0.4f), true);
 				TriggerHazard(go, 10, "icicle_hit", "_despawnPoolName", AvailablePools.IciclePool, "_particleOnHit", true,
-					"_particlesPoolName", AvailablePools.IcicleHitGroundParticlePool);
+					"_particlesPoolName", AvailablePools.IcicleHitGroundParticlePool, "pushForce", 4f, "pushHeight", 1f);
 			});
-			GameObject spawner = Zone("IcicleSpawner", world, new Vector3(74f, 8f, 0f), new Vector3(6f, 8f, 4f));
+			GameObject spawner = Zone("IcicleSpawner", world, new Vector3(84f, 8f, 0f), new Vector3(6f, 8f, 4f));
 			spawner.GetComponent<BoxCollider>().center = new Vector3(0f, -4f, 0f);
 			Source(spawner, "icicle_fall");
 			Add<IcicleSpawner>(spawner, "_iciclePoolName", AvailablePools.IciclePool, "_firstFallDelay", 0.5f, "_spawnTime", 2f);
@@ -100,7 +100,7 @@ namespace Example
 			GameObject hanging = Obj("HangingIcicle", spawner.transform, new Vector3(1.5f, 0f, 0f));
 			Add<Rigidbody>(hanging, "isKinematic", true);
 			Box(hanging, new Vector3(0.4f, 1f, 0.4f), true);
-			TriggerHazard(hanging, 10, "icicle_hit", "_deactivateOnHit", hanging);
+			TriggerHazard(hanging, 10, "icicle_hit", "_deactivateOnHit", hanging, "pushForce", 4f, "pushHeight", 1f);
 			Add<IcicleTrapMovingIcicle>(Obj("GrowingIcicle", spawner.transform));
 		}
 
@@ -112,7 +112,7 @@ namespace Example
 				Source(go, "water_splash");
 				Add<LeanPooledAudioSource>(go);
 			});
-			GameObject crate = Obj("Crate", parts.World, new Vector3(81f, 0.5f, 0f));
+			GameObject crate = Obj("Crate", parts.World, new Vector3(91f, 0.5f, 0f));
 			crate.tag = "Pickup";
 			crate.layer = PickupLayer;
 			Add<Rigidbody>(crate);
@@ -125,15 +125,15 @@ namespace Example
 		/// <summary>A pressure plate that sinks the gate behind it while the hero or the crate is on it.</summary>
 		private static void PlateAndGate(Transform world)
 		{
-			Transform open = Obj("GateOpen", world, new Vector3(96f, -1.6f, 0f)).transform;
-			Transform closed = Obj("GateClosed", world, new Vector3(96f, 1.5f, 0f)).transform;
+			Transform open = Obj("GateOpen", world, new Vector3(106f, -1.6f, 0f)).transform;
+			Transform closed = Obj("GateClosed", world, new Vector3(106f, 1.5f, 0f)).transform;
 			GameObject gate = Solid("Gate", world, closed.position, new Vector3(0.5f, 3f, 4f), GroundLayer);
 			Source(gate, "gate_move");
 			MoveToPoints mover = Add<MoveToPoints>(gate, "_waypoints", new[] { open, closed }, "_speed", 3f);
 			mover.enabled = false;
 			Add<PlayAudioOnMoveToPointsStart>(gate);
 
-			GameObject plate = Obj("PressurePlate", world, new Vector3(93.5f, 0.15f, 0f));
+			GameObject plate = Obj("PressurePlate", world, new Vector3(103.5f, 0.15f, 0f));
 			Box(plate, new Vector3(3f, 0.3f, 4f), true);
 			Add<MeshRenderer>(plate).material = new Material { name = "PlateUp" };
 			Source(plate, "plate_click");
@@ -144,8 +144,8 @@ namespace Example
 		/// <summary>A button that sets a lift going up and down for good, to a ledge with a coin.</summary>
 		private static void Lift(Transform world)
 		{
-			Transform bottom = Obj("LiftBottom", world, new Vector3(103f, 0.25f, 0f)).transform;
-			Transform top = Obj("LiftTop", world, new Vector3(103f, 5.25f, 0f)).transform;
+			Transform bottom = Obj("LiftBottom", world, new Vector3(113f, 0.25f, 0f)).transform;
+			Transform top = Obj("LiftTop", world, new Vector3(113f, 5.25f, 0f)).transform;
 			GameObject lift = Solid("Lift", world, bottom.position, new Vector3(3f, 0.5f, 4f), MovingPlatformLayer);
 			Add<Rigidbody>(lift, "isKinematic", true, "useGravity", false);
 			MoveToPoints mover = Add<MoveToPoints>(lift, "_waypoints", new[] { top, bottom }, "_speed", 2f, "_loop", true);
@@ -153,10 +153,10 @@ namespace Example
 			AudioSource arrive = Source(Obj("LiftBell", lift.transform), "lift_bell");
 			Add<PlayAudioSourceOnMoveToPoints>(lift, "_audioSource", arrive, "_moveToPoints", mover, "_waypointIndexTrigger", 1);
 
-			Solid("Ledge", world, new Vector3(107.5f, 5.25f, 0f), new Vector3(6f, 0.5f, 4f), GroundLayer);
-			Coin("Coin5", world, new Vector3(108f, 6.5f, 0f));
+			Solid("Ledge", world, new Vector3(117.5f, 5.25f, 0f), new Vector3(6f, 0.5f, 4f), GroundLayer);
+			Coin("Coin5", world, new Vector3(118f, 6.5f, 0f));
 
-			GameObject button = Zone("LiftButton", world, new Vector3(100f, 0.15f, 0f), new Vector3(1f, 0.3f, 4f));
+			GameObject button = Zone("LiftButton", world, new Vector3(110f, 0.15f, 0f), new Vector3(1f, 0.3f, 4f));
 			Add<MeshRenderer>(button).material = new Material { name = "ButtonUp" };
 			Source(button, "button_click");
 			Add<EnableMoveToPointsOnTrigger>(button, "_moveToPoints", new[] { mover }, "_activatedMaterial", new Material { name = "ButtonDown" },
@@ -177,7 +177,7 @@ namespace Example
 			GameObject notice = Text("RuneAddedNotice", hud, "+3 runes").gameObject;
 			notice.SetActive(false);
 
-			GameObject obelisk = Obj("RuneObeliskAd", parts.World, new Vector3(112f, 1.5f, 0f));
+			GameObject obelisk = Obj("RuneObeliskAd", parts.World, new Vector3(124f, 1.5f, 0f));
 			obelisk.layer = ChestLayer;
 			BoxCollider box = Box(obelisk, new Vector3(1.5f, 3f, 4f), true);
 			MeshRenderer renderer = Add<MeshRenderer>(obelisk);
@@ -191,14 +191,14 @@ namespace Example
 		/// <summary>A rope hanging from its anchor: jump into its grip, swing with left and right, W lets go.</summary>
 		private static void Rope(LevelParts parts)
 		{
-			Transform anchor = Obj("RopeAnchor", parts.World, new Vector3(119f, 9f, 0f)).transform;
+			Transform anchor = Obj("RopeAnchor", parts.World, new Vector3(131f, 9f, 0f)).transform;
 			GameObject body = Obj("RopeBody", anchor, new Vector3(0f, -3f, 0f));
 			Add<Rigidbody>(body, "isKinematic", true, "useGravity", false);
 			Add<Grip>(Zone("Grip", body.transform, new Vector3(0f, -2f, 0f), new Vector3(0.6f, 1f, 4f)));
 			Add<CharacterGripping>(parts.Hero, "_jumpExitForce", new Vector3(6f, 8f, 0f));
 
 			// A hint that fades in over the HUD while the hero is near the rope.
-			GameObject info = Zone("RopeInfo", parts.World, new Vector3(117f, 2f, 0f), new Vector3(4f, 4f, 4f));
+			GameObject info = Zone("RopeInfo", parts.World, new Vector3(129f, 2f, 0f), new Vector3(4f, 4f, 4f));
 			GameObject popup = Obj("RopeInfoPopup", info.transform);
 			Image(("RopeInfoImage"), popup.transform);
 			Text("RopeInfoText", popup.transform, "Jump to grab the rope, W to let go");
@@ -208,7 +208,7 @@ namespace Example
 		/// <summary>A platform the hero jumps up through and drops down through with a downward swipe.</summary>
 		private static void OneWayPlatform(Transform world)
 		{
-			GameObject platform = Solid("OneWayPlatform", world, new Vector3(127f, 3f, 0f), new Vector3(4f, 0.5f, 4f), OneWayPlatformLayer);
+			GameObject platform = Solid("OneWayPlatform", world, new Vector3(139f, 3f, 0f), new Vector3(4f, 0.5f, 4f), OneWayPlatformLayer);
 			Add<OneWayPlatformMovement>(platform);
 			GameObject below = Zone("OneWayTrigger", platform.transform, new Vector3(0f, -1.625f, 0f), new Vector3(4f, 2.75f, 4f));
 			Add<OneWayPlatformTrigger>(below, "_platformCollider", platform.GetComponent<BoxCollider>());
@@ -254,17 +254,17 @@ namespace Example
 			Transform world = parts.World, hud = parts.Hud.transform;
 			GameObject jump = Tutorial(hud, "TutorialJump", "Press W to jump over the spikes", "neededKeys",
 				new[] { KeyCode.W, KeyCode.UpArrow, KeyCode.Space }, "preferKey", "TutorialJump", "isJump", true);
-			GameObject jumpTrigger = Zone("JumpHintTrigger", world, new Vector3(60.5f, 1.5f, 0f), new Vector3(1f, 3f, 4f));
+			GameObject jumpTrigger = Zone("JumpHintTrigger", world, new Vector3(70.5f, 1.5f, 0f), new Vector3(1f, 3f, 4f));
 			Add<Activator>(jumpTrigger, "myTutorial", jump);
 
 			GameObject gate = Tutorial(hud, "TutorialGate", "Stand on the plate, or throw the crate onto it, to open the gate",
 				"isAnyKeyNeeded", true, "preferKey", "TutorialGate");
-			GameObject gateTrigger = Zone("GateHintTrigger", world, new Vector3(94.5f, 1.5f, 0f), new Vector3(2f, 3f, 4f));
+			GameObject gateTrigger = Zone("GateHintTrigger", world, new Vector3(104.5f, 1.5f, 0f), new Vector3(2f, 3f, 4f));
 			Add<RunActivator>(gateTrigger, "myTutorial", gate, "timerToActivate", 1.5f);
 
 			GameObject rune = Tutorial(hud, "TutorialRune", "Press K at the obelisk and watch an ad for runes",
 				"isAnyKeyNeeded", true, "preferKey", "TutorialRune");
-			GameObject runeTrigger = Zone("RuneHintTrigger", world, new Vector3(109.5f, 1.5f, 0f), new Vector3(1f, 3f, 4f));
+			GameObject runeTrigger = Zone("RuneHintTrigger", world, new Vector3(121.5f, 1.5f, 0f), new Vector3(1f, 3f, 4f));
 			Add<Activator>(runeTrigger, "myTutorial", rune);
 
 			Add<ActivateLevelTutorials>(Obj("LevelTutorials"), "TutorActivatedControllers", new[]
@@ -277,7 +277,7 @@ namespace Example
 			GameObject frame = Image("HintFrame", dialog.transform).gameObject;
 			Text("HintText", frame.transform, "Swipe down to drop through the platform");
 			Image("HintPortrait", dialog.transform);
-			Add<LevelTextActivator>(Zone("OneWayHint", world, new Vector3(124f, 2f, 0f), new Vector3(2f, 4f, 4f)), "myGO", dialog);
+			Add<LevelTextActivator>(Zone("OneWayHint", world, new Vector3(139f, 3.5f, 0f), new Vector3(6f, 7f, 4f)), "myGO", dialog);
 		}
 
 		/// <summary>The hero's weapon trail, hurt voice and heal, respawn and stun auras.</summary>

@@ -142,6 +142,7 @@ namespace Example
 
 			Cameras(parts);
 			Hud(parts);
+			MainMenuExtras.InLevel(parts);
 			return parts;
 		}
 
@@ -342,7 +343,7 @@ namespace Example
 			Add<MeleeWeapon>(melee);
 			Add<CharacterMelee>(hero, "_meleeCollider", melee, "_playerMeleePunches", new[]
 			{
-				Punch(0.1f, 0.35f, 3f, 1f, "Attack1"), Punch(0.1f, 0.35f, 3f, 1f, "Attack2"), Punch(0.15f, 0.45f, 5f, 2f, "Attack3")
+				Punch(0.1f, 0.35f, 1f, 0.5f, "Attack1"), Punch(0.1f, 0.35f, 1f, 0.5f, "Attack2"), Punch(0.15f, 0.45f, 2f, 1f, "Attack3")
 			});
 
 			Transform rangedStart = Obj("RangedStart", hero.transform, new Vector3(0f, 0.3f, 0.8f)).transform;
@@ -508,7 +509,7 @@ namespace Example
 			Box(enemy, new Vector3(1f, 2f, 1f)).material = new PhysicMaterial("Frictionless") { dynamicFriction = 0f, staticFriction = 0f, frictionCombine = PhysicMaterialCombine.Multiply };
 			Add<AudioSource>(enemy);
 			Add<CharacterMotor>(enemy, "sidescroller", true);
-			Add<DealDamage>(enemy, "_stunTime", 0.3f);
+			Add<DealDamage>(enemy);
 			Add<Health>(enemy, "_maxHealth", 30, "_deathAudioClip", new AudioClip { name = "enemy_death" });
 			Add<EnemyBehaviorState>(enemy);
 

@@ -54,6 +54,7 @@ namespace UnityEngine
 			Physics.Reset();
 			SceneManager.Reset();
 			Resources.Reset();
+			Social.Reset();
 			Application.platform = RuntimePlatform.LinuxPlayer;
 		}
 
@@ -204,6 +205,11 @@ namespace UnityEngine
 		/// <summary>Builds a scene: objects made inside are awakened together afterwards (Awake, then OnEnable).</summary>
 		internal static void Load(Action build)
 		{
+			if (_pendingLoad != null)
+			{
+				build();
+				return;
+			}
 			_pendingLoad = new List<Component>();
 			try
 			{

@@ -90,6 +90,13 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, false) { }
 
+		/// <summary>Made with these components; typeof(RectTransform) makes its transform a RectTransform (a UI object).</summary>
+		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
+		{
+			foreach (Type type in components)
+				if (!typeof(Transform).IsAssignableFrom(type)) AddComponent(type);
+		}
+
 		internal GameObject(string name, bool rect)
 		{
 			this.name = name;

@@ -30,7 +30,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static ILocalUser localUser { get; } = new LocalUser();
+		public static ILocalUser localUser { get; private set; } = new LocalUser();
+
+		/// <summary>Host side: signs the local user out, for a fresh session.</summary>
+		internal static void Reset() { localUser = new LocalUser(); }
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
