@@ -56,7 +56,9 @@ public class UIStore : MonoBehaviour
     
     private void Awake()
     {
-    
+        _coinsButtonText = _coinsButton.GetComponentInChildren<Text>();
+        _runesButtonText = _runesButton.GetComponentInChildren<Text>();
+        _energyButtonText = _energyButton.GetComponentInChildren<Text>();
     }
     
     private void Start()
@@ -81,7 +83,11 @@ public class UIStore : MonoBehaviour
 
     public void CoinsContent()
     {
+        Reset();
 
+        _coinsContent.SetActive(true);
+        _coinsButton.interactable = false;
+        _coinsButtonText.color = _activeTabButtonColor;
     }
     
     public void RunesContent()
@@ -106,13 +112,24 @@ public class UIStore : MonoBehaviour
 
     private void Reset()
     {
-        
+        _coinsContent.SetActive(false);
+        _runesContent.SetActive(false);
+        _energyContent.SetActive(false);
+
+        _coinsButton.interactable = true;
+        _runesButton.interactable = true;
+        _energyButton.interactable = true;
+
+        _coinsButtonText.color = _inactiveTabButtonColor;
+        _runesButtonText.color = _inactiveTabButtonColor;
+        _energyButtonText.color = _inactiveTabButtonColor;
     }
 
     private void SetCoinItemsAvailability()
     {
         foreach (var uiStoreCoin in _uiStoreCoins.Where(uiStoreCoin => Singleton<Inventory>.Instance.Runes < uiStoreCoin.Price))
         {
+            uiStoreCoin.BuyButton.interactable = false;
         }
     }
 

@@ -49,6 +49,7 @@ namespace Tests
 				using (Session game = new Session())
 				{
 					game.Do("load level_15");
+					Random.InitState(1);
 					Assert.Contains("DialogueText: " + Text("dialogue.boss_1.intro.0"), Intro(game));
 					Assert.Contains("DialogueText: " + Text("dialogue.boss_1.intro.1"), game.Do("click DialogueNextButton", "texts"));
 					Assert.Contains("DialogueText: " + Text("dialogue.boss_1.intro.2"), game.Do("click DialogueNextButton", "texts"));
@@ -90,11 +91,11 @@ namespace Tests
 					boss.OnZeroHealth += () => zeroes++;
 
 					hero.Attack(bossObject, 10, 0f, 0f);
-					Assert.Equal(150, boss.currentHealth);
+					Assert.Equal(100, boss.currentHealth);
 
 					Intro(game);
 					game.Do("click DialogueNextButton", "click DialogueNextButton", "click DialogueNextButton");
-					hero.Attack(bossObject, 140, 0f, 0f);
+					hero.Attack(bossObject, 90, 0f, 0f);
 					Assert.Equal(10, boss.currentHealth);
 					game.Do("wait 1");
 					Assert.Equal(2.5f, DoorHeight(), 2);

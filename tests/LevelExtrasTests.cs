@@ -322,6 +322,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACrateThatFallsInTheWaterSplashesAndComesBackToWhereItStarted()
+		{
+			using (Session game = Level())
+			{
+				Transform crate = GameObject.Find("Crate").transform;
+				crate.position = new Vector3(170f, -9f, 0f);
+				Assert.Contains("PickupHitWaterSound(Clone) at", game.Do("wait 1", "pos PickupHitWaterSound(Clone)"));
+				game.Do("wait 1");
+				Assert.Equal(91f, crate.position.x, 1);
+				Assert.Equal(0.5f, crate.position.y, 1);
+			}
+		}
+
+		[Fact]
 		public void BridgesGiveWayUnderAStandingHeroButNotUnderARunningOne()
 		{
 			using (Session game = Level())

@@ -41,7 +41,7 @@ namespace Tests
 				Assert.Equal(4, PlayerPrefs.GetInt("CurrentEnergy"));
 				Assert.Equal(0, PlayerPrefs.GetInt("LastPlayedLevelId"));
 
-				shown = game.Do("click ContinueButton", "wait 1", "pos Player");
+				game.Do("click ContinueButton", "wait 1");
 				Assert.True(Hero.transform.position.x > -12f && PlayerInput.Instance.HorizontalInput == 1);
 
 				shown = game.Do("wait 2", "pos Player", "texts");

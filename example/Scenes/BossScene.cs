@@ -109,7 +109,7 @@ namespace Example
 			Add<AudioSource>(boss);
 			Add<CharacterMotor>(boss, "sidescroller", true);
 			Add<DealDamage>(boss, "_stunTime", 0.2f);
-			Add<Health>(boss, "_maxHealth", 150, "_invulnerable", true, "_deathAudioClip", new AudioClip { name = "boss_death" });
+			Add<Health>(boss, "_maxHealth", 100, "_invulnerable", true, "_deathAudioClip", new AudioClip { name = "boss_death" });
 			Add<BossBehaviorState>(boss);
 			Transform rangedStart = Obj("RangedStart", boss.transform, new Vector3(0f, 0.5f, 1f)).transform;
 			Add<RangedAttack>(boss, "_poolName", AvailablePools.BossBearWarriorProjectilePool, "_rangedStart", rangedStart);

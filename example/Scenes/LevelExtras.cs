@@ -197,11 +197,11 @@ namespace Example
 			Add<Grip>(Zone("Grip", body.transform, new Vector3(0f, -2f, 0f), new Vector3(0.6f, 1f, 4f)));
 			Add<CharacterGripping>(parts.Hero, "_jumpExitForce", new Vector3(6f, 8f, 0f));
 
-			// A hint that fades in over the HUD while the hero is near the rope.
+			// A hint that fades in over the HUD while the hero is near the rope; its model beside the rope stays unseen.
 			GameObject info = Zone("RopeInfo", parts.World, new Vector3(129f, 2f, 0f), new Vector3(4f, 4f, 4f));
 			GameObject popup = Obj("RopeInfoPopup", info.transform);
-			Image(("RopeInfoImage"), popup.transform);
-			Text("RopeInfoText", popup.transform, "Jump to grab the rope, W to let go");
+			Image("RopeInfoImage", popup.transform).color = new Color(1f, 1f, 1f, 0f);
+			Text("RopeInfoText", popup.transform, "Jump to grab the rope, W to let go").color = new Color(1f, 1f, 1f, 0f);
 			Add<LevelInfoPopup>(info);
 		}
 

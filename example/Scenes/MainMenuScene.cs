@@ -380,6 +380,16 @@ namespace Example
 			Button("BuyRunesByCoinsButton", coins.transform, view.BuyRunesByCoins);
 			Button("BuyRunesButton", coins.transform, view.BuyRunes);
 			Button("BuyCoinsButton", coins.transform, view.BuyCoins);
+			GameObject runes = Obj("StoreRunes", t, default(Vector3), false);
+			GameObject energy = Obj("StoreEnergy", t, default(Vector3), false);
+			Button coinsTab = Button("StoreCoinsTabButton", t, view.CoinsContent);
+			Button runesTab = Button("StoreRunesTabButton", t, view.RunesContent);
+			Button energyTab = Button("StoreEnergyTabButton", t, view.EnergyContent);
+			Text("StoreCoinsTabLabel", coinsTab.transform, "Coins");
+			Text("StoreRunesTabLabel", runesTab.transform, "Runes");
+			Text("StoreEnergyTabLabel", energyTab.transform, "Energy");
+			Add<UIStore>(screen, "_coinsButton", coinsTab, "_runesButton", runesTab, "_energyButton", energyTab,
+				"_runesContent", runes, "_energyContent", energy);
 			Add<UIStore>(screen, "_activeTabButtonColor", Gold, "_inactiveTabButtonColor", White, "_coinsContent", coins,
 				"_uiStoreCoins", items, "_uiStoreRunes", new UIStoreItem[0], "_uiStoreEnergies", new UIStoreItem[0],
 				"_buyPremiumButton", Button("StoreBuyPremiumButton", t, manager.PremiumScreen));

@@ -94,7 +94,18 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool useGravity = true;
-		public bool isKinematic;
+		private bool _isKinematic;
+
+		/// <summary>A kinematic body keeps no velocity of its own.</summary>
+		public bool isKinematic
+		{
+			get { return _isKinematic; }
+			set
+			{
+				_isKinematic = value;
+				if (value) velocity = Vector3.zero;
+			}
+		}
 		public float mass = 1f;
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
