@@ -55,6 +55,7 @@ namespace UnityEngine
 			SceneManager.Reset();
 			Resources.Reset();
 			Social.Reset();
+			Random.InitState(0);
 			Application.platform = RuntimePlatform.LinuxPlayer;
 		}
 

@@ -161,8 +161,8 @@ namespace UnityEngine
 
 		private static readonly HashSet<(Collider, Collider)> _ignored = new HashSet<(Collider, Collider)>();
 		private static readonly HashSet<(int, int)> _ignoredLayers = new HashSet<(int, int)>();
-		private static HashSet<(Collider, Collider)> _triggers = new HashSet<(Collider, Collider)>();
-		private static HashSet<(Collider, Collider)> _contacts = new HashSet<(Collider, Collider)>();
+		private static List<(Collider, Collider)> _triggers = new List<(Collider, Collider)>();
+		private static List<(Collider, Collider)> _contacts = new List<(Collider, Collider)>();
 
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 
@@ -210,7 +210,7 @@ namespace UnityEngine
 		internal static void Simulate(float dt)
 		{
 			List<Collider> colliders = Host.FindAll<Collider>().Where(c => c.Live).ToList();
-			HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> contacts = new List<(Collider, Collider)>();
 			foreach (Rigidbody body in Host.FindAll<Rigidbody>().Where(b => !b.isKinematic).ToList())
 			{
 				if (body.useGravity) body.velocity += gravity * dt;
@@ -247,7 +247,7 @@ namespace UnityEngine
 				SendCollision("OnCollisionExit", a, b);
 			_contacts = contacts;
 
-			HashSet<(Collider, Collider)> triggers = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> triggers = new List<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
