@@ -28,7 +28,7 @@ namespace Example
 			string[] names = new string[LevelCount];
 			for (int i = 0; i < LevelCount; i++) names[i] = "level_" + (i + 1);
 			Add<LevelNames>(Obj("LevelNames"), "_levelNames", names);
-			Skills(Obj("SkillsManager"));
+			GameData.Skills(Obj("SkillsManager"));
 
 			Add<LevelMapAudioClipsReferences>(Obj("LevelMapAudio"), "_click", Add<AudioSource>(Obj("ClickSound")));
 			GameObject startGame = Obj("LoadLevelSound");
@@ -143,26 +143,5 @@ namespace Example
 			return System.Activator.CreateInstance(type, min, max);
 		}
 
-		/// <summary>The skill tables (as the levels hold them); the results popup reads the coins multiplier.</summary>
-		private static void Skills(GameObject go)
-		{
-			Add<SkillsManager>(go, "_healthSkillInfo", Skill(4, new float[] { 0, 10, 20, 30, 40 }),
-				"_meleeSkillInfo", Skill(5, new float[] { 0, 2, 4, 6, 8, 10 }),
-				"_rangedSkillInfo", Skill(5, new float[] { 0, 2, 4, 6, 8, 10 }),
-				"_rangedAmountSkillInfo", Skill(5, new float[] { 3, 4, 5, 6, 7, 8 }),
-				"_bonusSkillInfo", Skill(5, new float[] { 25, 40, 55, 70, 85, 100 }),
-				"_coinsSkillInfo", Skill(5, new float[] { 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f }));
-		}
-
-		private static SkillInfo Skill(int maxLevel, float[] values)
-		{
-			SkillInfo info = new SkillInfo();
-			int[] costs = new int[maxLevel + 1];
-			for (int i = 1; i <= maxLevel; i++) costs[i] = i;
-			Set(info, "_maxLevel", maxLevel);
-			Set(info, "_values", values);
-			Set(info, "_costs", costs);
-			return info;
-		}
 	}
 }

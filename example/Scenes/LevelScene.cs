@@ -99,14 +99,8 @@ namespace Example
 			Add<LevelNames>(Obj("LevelNames"), "_levelNames", LevelNameList());
 			Add<PremiumManager>(Obj("PremiumManager"));
 			Add<EnergyManager>(Obj("EnergyManager"));
-			Add<SkillsManager>(Obj("SkillsManager"), "_healthSkillInfo", Skill(4, new float[] { 0, 10, 20, 30, 40 }),
-				"_meleeSkillInfo", Skill(5, new float[] { 0, 2, 4, 6, 8, 10 }),
-				"_rangedSkillInfo", Skill(5, new float[] { 0, 2, 4, 6, 8, 10 }),
-				"_rangedAmountSkillInfo", Skill(5, new float[] { 3, 4, 5, 6, 7, 8 }),
-				"_bonusSkillInfo", Skill(5, new float[] { 25, 40, 55, 70, 85, 100 }),
-				"_coinsSkillInfo", Skill(5, new float[] { 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f }));
-			Add<WeaponManager>(Obj("WeaponManager"), "_axeWeaponInfos", Weapons(10, 15, 20), "_swordWeaponInfos", Weapons(12, 18, 24),
-				"_throwingWeaponInfos", Weapons(10, 15, 20));
+			GameData.Skills(Obj("SkillsManager"));
+			GameData.Weapons(Obj("WeaponManager"));
 			Add<Inventory>(Obj("Inventory"));
 			Add<LevelManager>(Obj("LevelManager"));
 			Add<UnityAdsManager>(Obj("UnityAdsManager"));
@@ -151,29 +145,6 @@ namespace Example
 			string[] names = new string[LevelsCount];
 			for (int i = 0; i < names.Length; i++) names[i] = "level_" + (i + 1);
 			return names;
-		}
-
-		private static SkillInfo Skill(int maxLevel, float[] values)
-		{
-			SkillInfo info = new SkillInfo();
-			int[] costs = new int[maxLevel + 1];
-			for (int i = 1; i <= maxLevel; i++) costs[i] = i;
-			Set(info, "_maxLevel", maxLevel);
-			Set(info, "_values", values);
-			Set(info, "_costs", costs);
-			return info;
-		}
-
-		private static WeaponInfo[] Weapons(params int[] damages)
-		{
-			WeaponInfo[] infos = new WeaponInfo[damages.Length];
-			for (int i = 0; i < damages.Length; i++)
-			{
-				infos[i] = new WeaponInfo();
-				Set(infos[i], "_damage", damages[i]);
-				Set(infos[i], "_cost", i * 500);
-			}
-			return infos;
 		}
 
 		private static AudioClip[] Clips(string name) { return new[] { new AudioClip { name = name } }; }
@@ -227,7 +198,7 @@ namespace Example
 					Add<PlayerMeshReferences>(go, "_animator", animator, "_mesh", mesh, "_axeTransform", axe, "_swordTransform", sword);
 				}));
 			}
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < GameData.WeaponsPerType; i++)
 			{
 				Resources.Register("Weapons/Axe/" + i, Prefab("Axe" + i));
 				Resources.Register("Weapons/Sword/" + i, Prefab("Sword" + i));

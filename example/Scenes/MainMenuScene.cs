@@ -16,7 +16,6 @@ namespace Example
 	/// </summary>
 	public static class MainMenuScene
 	{
-		public const int WeaponsPerType = 4;
 		public const int HeroCount = 6;
 		public const float BonusChestRestoreHours = 24f;
 
@@ -35,15 +34,8 @@ namespace Example
 			Add<UnityAdsManager>(Obj("UnityAdsManager"));
 			Add<SocialManager>(Obj("SocialManager"));
 			Add<Inventory>(Obj("Inventory"));
-			Add<SkillsManager>(Obj("SkillsManager"),
-				"_healthSkillInfo", Skill(new float[] { 5, 6, 7, 8, 9 }),
-				"_meleeSkillInfo", Skill(new float[] { 0, 2, 4, 6, 8, 10 }),
-				"_rangedSkillInfo", Skill(new float[] { 0, 2, 4, 6, 8, 10 }),
-				"_rangedAmountSkillInfo", Skill(new float[] { 3, 4, 5, 6, 7, 8 }),
-				"_bonusSkillInfo", Skill(new float[] { 25, 40, 55, 70, 85, 100 }),
-				"_coinsSkillInfo", Skill(new float[] { 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f }));
-			Add<WeaponManager>(Obj("WeaponManager"), "_axeWeaponInfos", Weapons(10, 15, 20, 25),
-				"_swordWeaponInfos", Weapons(12, 18, 24, 30), "_throwingWeaponInfos", Weapons(10, 15, 20, 25));
+			GameData.Skills(Obj("SkillsManager"));
+			GameData.Weapons(Obj("WeaponManager"));
 			Add<StoreManager>(Obj("StoreManager"));
 			DailyQuestsManager dailyQuestsManager = Add<DailyQuestsManager>(Obj("DailyQuestsManager"));
 			Add<AchievementsManager>(Obj("AchievementsManager"));
@@ -69,9 +61,9 @@ namespace Example
 			HeroMeshes();
 			GameObject hero = Obj("Hero");
 			Add<PlayerMeshManager>(hero);
-			GameObject[] axes = new GameObject[WeaponsPerType];
-			GameObject[] swords = new GameObject[WeaponsPerType];
-			for (int i = 0; i < WeaponsPerType; i++)
+			GameObject[] axes = new GameObject[GameData.WeaponsPerType];
+			GameObject[] swords = new GameObject[GameData.WeaponsPerType];
+			for (int i = 0; i < GameData.WeaponsPerType; i++)
 			{
 				axes[i] = Prefab("MenuAxe" + i);
 				swords[i] = Prefab("MenuSword" + i);
@@ -190,31 +182,6 @@ namespace Example
 			MainMenuExtras.Create(canvas);
 		}
 
-		/// <summary>A skill table: MaxLevel is one less than the values; level n costs 2n runes.</summary>
-		private static SkillInfo Skill(float[] values)
-		{
-			SkillInfo info = new SkillInfo();
-			int[] costs = new int[values.Length];
-			for (int i = 1; i < values.Length; i++) costs[i] = 2 * i;
-			Set(info, "_maxLevel", values.Length - 1);
-			Set(info, "_values", values);
-			Set(info, "_costs", costs);
-			return info;
-		}
-
-		/// <summary>One weapon a damage; weapon n costs 500n coins (weapon 0 is owned from the start).</summary>
-		private static WeaponInfo[] Weapons(params int[] damages)
-		{
-			WeaponInfo[] infos = new WeaponInfo[damages.Length];
-			for (int i = 0; i < damages.Length; i++)
-			{
-				infos[i] = new WeaponInfo();
-				Set(infos[i], "_damage", damages[i]);
-				Set(infos[i], "_cost", i * 500);
-			}
-			return infos;
-		}
-
 		private static AudioSource Sound(Transform parent, string name)
 		{
 			return Add<AudioSource>(Obj(name + "Sound", parent), "clip", new AudioClip { name = name });
@@ -222,8 +189,8 @@ namespace Example
 
 		private static GameObject[] Meshes(string name, Transform parent)
 		{
-			GameObject[] meshes = new GameObject[WeaponsPerType];
-			for (int i = 0; i < WeaponsPerType; i++) meshes[i] = Obj(name + i, parent, default(Vector3), false);
+			GameObject[] meshes = new GameObject[GameData.WeaponsPerType];
+			for (int i = 0; i < GameData.WeaponsPerType; i++) meshes[i] = Obj(name + i, parent, default(Vector3), false);
 			return meshes;
 		}
 
@@ -350,7 +317,7 @@ namespace Example
 
 		private static void Tab(GameObject tab, string type, Action<int> view)
 		{
-			for (int i = 0; i < WeaponsPerType; i++)
+			for (int i = 0; i < GameData.WeaponsPerType; i++)
 			{
 				int index = i;
 				Button item = Button(type + "ItemButton" + i, tab.transform, () => view(index));
