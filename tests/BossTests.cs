@@ -49,7 +49,6 @@ namespace Tests
 				using (Session game = new Session())
 				{
 					game.Do("load level_15");
-					Random.InitState(1);
 					Assert.Contains("DialogueText: " + Text("dialogue.boss_1.intro.0"), Intro(game));
 					Assert.Contains("DialogueText: " + Text("dialogue.boss_1.intro.1"), game.Do("click DialogueNextButton", "texts"));
 					Assert.Contains("DialogueText: " + Text("dialogue.boss_1.intro.2"), game.Do("click DialogueNextButton", "texts"));

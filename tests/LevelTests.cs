@@ -299,9 +299,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AKillIsCountedOnceHoweverOftenTheDyingEnemyIsHit()
+		public void AKillIsCountedOnceHoweverOftenTheDyingEnemyIsHitAndCountsForTheDailyQuest()
 		{
-			using (Session game = new Session())
+			using (Session game = new Session("CurrentDailyQuests[0].DailyQuestsTypeId", "0",
+				"CurrentDailyQuests[1].DailyQuestsTypeId", "1", "CurrentDailyQuests[2].DailyQuestsTypeId", "2"))
 			{
 				game.Do(Start);
 				DealDamage heroHand = Hero.GetComponent<DealDamage>();
@@ -313,6 +314,7 @@ namespace Tests
 
 				Assert.Contains("KillsText: 1/4", game.Do("wait 1.5", "texts"));
 				Assert.Equal(1, LevelManager.Instance.EnemiesKilledCount);
+				Assert.Equal(1, DailyQuestsManager.Instance.DailyQuests[0].CurrentCount);
 				Assert.Null(Enemy);
 			}
 		}

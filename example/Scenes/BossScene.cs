@@ -21,10 +21,6 @@ namespace Example
 			Transform world = parts.World;
 			parts.Goal.transform.position = new Vector3(40f, 1f, 0f);
 
-			// The game service sign-in and the achievements, which count the boss.
-			Add<SocialManager>(Obj("SocialManager"));
-			Add<AchievementsManager>(Obj("AchievementsManager"));
-
 			// The speakers' portraits that FrameController loads for the comics' phrases.
 			Resources.Register("Jarl", new Sprite { name = "Jarl" });
 			Resources.Register("Gnome", new Sprite { name = "Gnome" });

@@ -103,6 +103,9 @@ namespace Example
 			GameData.Weapons(Obj("WeaponManager"));
 			Add<Inventory>(Obj("Inventory"));
 			Add<LevelManager>(Obj("LevelManager"));
+			Add<SocialManager>(Obj("SocialManager"));
+			Add<DailyQuestsManager>(Obj("DailyQuestsManager"));
+			Add<AchievementsManager>(Obj("AchievementsManager"));
 			Add<UnityAdsManager>(Obj("UnityAdsManager"));
 			Add<SoundManager>(Obj("SoundManager"));
 			Add<CharacterSpawnPosition>(Obj("CharacterSpawnPosition"));
