@@ -28,6 +28,8 @@ public class Health : MonoBehaviour
     public static event Action<EnemyZeroHealthActionArgs> OnEnemyZeroHealth;
     public static event HealthImpactAction OnEnemyImpact;
 
+    private const int HealthPerHeartHalf = 10;
+
     [SerializeField]
     private int _maxHealth = 30;
 
@@ -162,6 +164,12 @@ public class Health : MonoBehaviour
 
         // Before the first checkpoint the player respawns where it started.
         respawnPos = transform.position;
+
+        // The Health skill counts hearts (the skills screen shows it doubled, in halves); a half is
+        // HealthPerHeartHalf, as UIHealth draws it.
+        var healthSkill = Singleton<SkillsManager>.Instance.Skills[Skills.Health];
+        _maxHealth = (int)(healthSkill.Values[healthSkill.CurrentLevel] * 2 * HealthPerHeartHalf);
+        currentHealth = _maxHealth;
 
         if (OnPlayerHealthInited != null)
         {

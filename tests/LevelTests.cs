@@ -299,6 +299,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheHealthSkillLevelSetsTheHerosHearts()
+		{
+			using (Session game = new Session("HealthSkillLevel", "2"))
+			{
+				game.Do(Start);
+				string shown = game.Do("texts");
+				Assert.Equal(100, Hero.GetComponent<Health>().MaxHealth);
+				Assert.Contains("HeartHalf10", shown);
+				Assert.DoesNotContain("HeartHalf11", shown);
+			}
+		}
+
+		[Fact]
 		public void AKillIsCountedOnceHoweverOftenTheDyingEnemyIsHitAndCountsForTheDailyQuest()
 		{
 			using (Session game = new Session("CurrentDailyQuests[0].DailyQuestsTypeId", "0",

@@ -56,7 +56,7 @@ namespace Tests
 				Assert.True(Active("SkillsButtonHighlight"));
 				string shown = game.Do("click SkillsButton", "click BuySkillButton0", "texts");
 				Assert.Contains("RunesText: 8", shown);
-				Assert.Contains("HealthSkillValue: 12\nHealthSkillNext: +2\nHealthSkillCost: 4", shown);
+				Assert.Contains("HealthSkillValue: 8\nHealthSkillNext: +2\nHealthSkillCost: 4", shown);
 				Assert.Equal(1, PlayerPrefs.GetInt("HealthSkillLevel"));
 				Assert.Equal(8, PlayerPrefs.GetInt("Runes"));
 			}
@@ -272,7 +272,7 @@ namespace Tests
 				Assert.False(Active("SkillsButtonHighlight"));
 				string shown = game.Do("click SkillsButton", "click BuySkillButton0", "texts");
 				Assert.Contains("no button BuySkillButton0", shown);
-				Assert.Contains("HealthSkillValue: 18\nHealthSkillNext: \nHealthSkillCost: \nHealthSkillMax: MAX", shown);
+				Assert.Contains("HealthSkillValue: 14\nHealthSkillNext: \nHealthSkillCost: \nHealthSkillMax: MAX", shown);
 				Assert.Equal(50, PlayerPrefs.GetInt("Runes"));
 			}
 		}

@@ -13,7 +13,7 @@ namespace Example
 		public static SkillsManager Skills(GameObject go)
 		{
 			return Add<SkillsManager>(go,
-				"_healthSkillInfo", Skill(new float[] { 5, 6, 7, 8, 9 }),
+				"_healthSkillInfo", Skill(new float[] { 3, 4, 5, 6, 7 }),
 				"_meleeSkillInfo", Skill(new float[] { 0, 2, 4, 6, 8, 10 }),
 				"_rangedSkillInfo", Skill(new float[] { 0, 2, 4, 6, 8, 10 }),
 				"_rangedAmountSkillInfo", Skill(new float[] { 3, 4, 5, 6, 7, 8 }),

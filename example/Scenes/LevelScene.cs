@@ -291,7 +291,7 @@ namespace Example
 			Add<AudioSource>(hero);
 			Add<CharacterBehaviorState>(hero);
 			Add<PlayerInput>(hero);
-			Add<Health>(hero, "_maxHealth", 60, "_deathAudioClip", new AudioClip { name = "hero_death" });
+			Add<Health>(hero, "_deathAudioClip", new AudioClip { name = "hero_death" });
 			Add<HealPotionsController>(hero);
 			Add<Death>(hero);
 
@@ -377,7 +377,7 @@ namespace Example
 			// Hearts: six halves of 10 health each.
 			GameObject hearts = Obj("Hearts", h);
 			Animator heartsAnimator = Add<Animator>(hearts);
-			GameObject[] halves = new GameObject[6];
+			GameObject[] halves = new GameObject[14];
 			for (int i = 0; i < halves.Length; i++)
 			{
 				halves[i] = Text("HeartHalf" + (i + 1), hearts.transform, "♥").gameObject;
