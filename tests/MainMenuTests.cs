@@ -115,6 +115,9 @@ namespace Tests
 				Assert.Contains("CoinsText: 0\nRunesText: 6", game.Do("click BuyRunesButton", "texts"));
 				game.Do("click BuyRunesByCoinsButton");
 				Assert.False(Active("PurchasePopup"));
+				Assert.Contains("no button BuyCoinsButton", game.Do("click StoreRunesTabButton", "click BuyCoinsButton"));
+				Assert.True(Active("StoreRunes"));
+				Assert.Contains("CoinsText: 100", game.Do("click StoreCoinsTabButton", "click BuyCoinsButton", "texts"));
 			}
 		}
 
