@@ -236,15 +236,11 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float fixedDeltaTime { get; set; } = Host.FrameTime;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return Host.FrameCount; } }
 
 		internal static void BeginFrame(float dt)
 		{
-			unscaledDeltaTime = dt;
 			unscaledTime += dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;

@@ -128,8 +128,6 @@ namespace UnityEngine
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += torque; }
 
 		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
 	public class Rigidbody2D : Component

@@ -29,11 +29,8 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static bool anyKey { get { return _held.Count > 0 || _mouse; } }
 
-		public static bool GetKey(KeyCode key) { return _held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return _held.Contains(key) && !_heldBefore.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !_held.Contains(key) && _heldBefore.Contains(key); }
 		public static float GetAxisRaw(string axisName) { return _axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 		public static bool GetMouseButton(int button) { return button == 0 && _mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _mouse && !_mouseBefore; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !_mouse && _mouseBefore; }
@@ -275,7 +272,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
 	}
 }
