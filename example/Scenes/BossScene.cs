@@ -69,19 +69,6 @@ namespace Example
 			ComicController(parts.Canvas, world, -28f);
 		}
 
-		private static PhysicMaterial Frictionless()
-		{
-			return new PhysicMaterial("Frictionless") { dynamicFriction = 0f, staticFriction = 0f, frictionCombine = PhysicMaterialCombine.Multiply };
-		}
-
-		private static TriggerParent Zone(GameObject owner, string name, Vector3 position, Vector3 size)
-		{
-			GameObject go = Obj(name, owner.transform, position);
-			go.layer = LevelScene.EnemyTriggerLayer;
-			Box(go, size, true);
-			return Add<TriggerParent>(go);
-		}
-
 		/// <summary>Sets a serialized object's fields by name: Fill(x, "field", value, ...).</summary>
 		private static T Fill<T>(T target, params object[] fields)
 		{
@@ -101,7 +88,7 @@ namespace Example
 			boss.layer = LevelScene.EnemyLayer;
 			boss.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
 			Add<Rigidbody>(boss);
-			Box(boss, new Vector3(1.5f, 2.5f, 1.5f)).material = Frictionless();
+			Box(boss, new Vector3(1.5f, 2.5f, 1.5f)).material = LevelScene.Frictionless();
 			Add<AudioSource>(boss);
 			Add<CharacterMotor>(boss, "sidescroller", true);
 			Add<DealDamage>(boss, "_stunTime", 0.2f);
@@ -119,10 +106,10 @@ namespace Example
 			Add<AudioSource>(moveSound).clip = new AudioClip { name = "boss_steps" };
 			Add<MovingBossSound>(moveSound);
 
-			TriggerParent sight = Zone(boss, "SightTrigger", Vector3.zero, new Vector3(30f, 4f, 4f));
-			TriggerParent attack = Zone(boss, "AttackTrigger", new Vector3(0f, 0f, 1.4f), new Vector3(1.4f, 2.5f, 1.4f));
-			TriggerParent breathZone = Zone(boss, "BreathTrigger", new Vector3(0f, 0f, 2.5f), new Vector3(4f, 2.5f, 2f));
-			TriggerParent recoil = Zone(boss, "RecoilTrigger", new Vector3(0f, 1.5f, 0f), new Vector3(1.8f, 0.6f, 1.8f));
+			TriggerParent sight = LevelScene.Zone(boss, "SightTrigger", Vector3.zero, new Vector3(30f, 4f, 4f));
+			TriggerParent attack = LevelScene.Zone(boss, "AttackTrigger", new Vector3(0f, 0f, 1.4f), new Vector3(1.4f, 2.5f, 1.4f));
+			TriggerParent breathZone = LevelScene.Zone(boss, "BreathTrigger", new Vector3(0f, 0f, 2.5f), new Vector3(4f, 2.5f, 2f));
+			TriggerParent recoil = LevelScene.Zone(boss, "RecoilTrigger", new Vector3(0f, 1.5f, 0f), new Vector3(1.8f, 0.6f, 1.8f));
 			ParticleSystem breath = Add<ParticleSystem>(Obj("Breath", breathZone.transform));
 
 			BossAttack melee = Fill(new BossAttack(), "_id", 1, "_damage", 10, "_enemyAttackMode", EnemyAttackMode.Melee, "_animatorKey", "Attack",
@@ -161,7 +148,7 @@ namespace Example
 			go.tag = "Enemy";
 			go.layer = LevelScene.EnemyLayer;
 			Add<Rigidbody>(go);
-			Box(go, new Vector3(1f, 1f, 1.4f)).material = Frictionless();
+			Box(go, new Vector3(1f, 1f, 1.4f)).material = LevelScene.Frictionless();
 			Add<AudioSource>(go);
 			Add<CharacterMotor>(go, "sidescroller", true);
 			Add<DealDamage>(go, "_stunTime", 0.2f);
@@ -171,8 +158,8 @@ namespace Example
 			Animator animator = Add<Animator>(mesh);
 			Add<EnemyAnimationEvents>(mesh);
 			GameObject flash = Obj("Flash", mesh.transform);
-			TriggerParent sight = Zone(go, "SightTrigger", Vector3.zero, new Vector3(20f, 3f, 4f));
-			TriggerParent attack = Zone(go, "AttackTrigger", new Vector3(0f, 0f, 0.9f), new Vector3(1f, 1f, 1f));
+			TriggerParent sight = LevelScene.Zone(go, "SightTrigger", Vector3.zero, new Vector3(20f, 3f, 4f));
+			TriggerParent attack = LevelScene.Zone(go, "AttackTrigger", new Vector3(0f, 0f, 0.9f), new Vector3(1f, 1f, 1f));
 			Attack bite = Fill(new Attack(), "_animationKey", "Attack", "_swingAttackTime", 0.4f, "_audioClip", new AudioClip { name = "wolf_bite" });
 			Add<EnemyAI>(go, "_chaseMelee", new ChaseMelee(), "_flashObject", flash, "animatorController", animator, "sightTrigger", sight,
 				"attackTrigger", attack, "_meleeAttacks", new[] { bite }, "_rangedAttacks", new Attack[0], "_loopedDeathAnimationTime", 1f,

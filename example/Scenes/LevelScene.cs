@@ -283,7 +283,7 @@ namespace Example
 			meshHolder.transform.SetParent(hero.transform, false);
 			Add<PlayerMeshManager>(meshHolder);
 
-			PhysicMaterial frictionless = new PhysicMaterial("Frictionless") { dynamicFriction = 0f, staticFriction = 0f, frictionCombine = PhysicMaterialCombine.Multiply };
+			PhysicMaterial frictionless = Frictionless();
 			Add<Rigidbody>(hero);
 			Add<CapsuleCollider>(hero, "radius", 0.5f, "height", 2f, "material", frictionless);
 			Add<CharacterMotor>(hero, "sidescroller", true);
@@ -480,7 +480,7 @@ namespace Example
 			enemy.tag = "Enemy";
 			enemy.layer = EnemyLayer;
 			Add<Rigidbody>(enemy);
-			Box(enemy, new Vector3(1f, 2f, 1f)).material = new PhysicMaterial("Frictionless") { dynamicFriction = 0f, staticFriction = 0f, frictionCombine = PhysicMaterialCombine.Multiply };
+			Box(enemy, new Vector3(1f, 2f, 1f)).material = Frictionless();
 			Add<AudioSource>(enemy);
 			Add<CharacterMotor>(enemy, "sidescroller", true);
 			Add<DealDamage>(enemy);
@@ -508,7 +508,14 @@ namespace Example
 			return enemy;
 		}
 
-		private static TriggerParent Zone(GameObject owner, string name, Vector3 position, Vector3 size)
+		/// <summary>A material that lets bodies slide; the hero and the enemies move themselves.</summary>
+		public static PhysicMaterial Frictionless()
+		{
+			return new PhysicMaterial("Frictionless") { dynamicFriction = 0f, staticFriction = 0f, frictionCombine = PhysicMaterialCombine.Multiply };
+		}
+
+		/// <summary>An enemy's trigger zone (sight, attack, recoil) that TriggerParent watches.</summary>
+		public static TriggerParent Zone(GameObject owner, string name, Vector3 position, Vector3 size)
 		{
 			GameObject go = Obj(name, owner.transform, position);
 			go.layer = EnemyTriggerLayer;
