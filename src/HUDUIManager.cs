@@ -122,6 +122,8 @@ public class HUDUIManager : Singleton<HUDUIManager>
 
     private void OnRespawnCostChanged(RespawnCostChangedArgs respawnCostChangedArgs)
     {
+        // Each respawn costs the one rune that Start checks for, so the runes left are checked again.
+        SetRespawnRunesButtonAvailability(1);
     }
 
     private void OnHeartsHalvesUpdated()

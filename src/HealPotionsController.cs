@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// On the player: counts the heal potions picked up (Hazard calls GetHealPotion) and, on the heal
-/// input, uses one to restore up to _healAmount health, never past MaxHealth, then redraws the
-/// hearts. Nothing is used while dead or at full health.
+/// input, uses one to restore up to _healAmount health, never past MaxHealth, through the player's
+/// DealDamage, whose OnPlayerRestoreHealth redraws the hearts and plays the sound and the aura.
+/// Nothing is used while dead or at full health.
 /// </summary>
 public class HealPotionsController : Singleton<HealPotionsController>
 {
@@ -14,11 +15,14 @@ public class HealPotionsController : Singleton<HealPotionsController>
 
     private Health _health;
 
+    private DealDamage _dealDamage;
+
     protected override void Awake()
     {
         base.Awake();
 
         _health = GetComponent<Health>();
+        _dealDamage = GetComponent<DealDamage>();
     }
 
     public void GetHealPotion()
@@ -35,10 +39,7 @@ public class HealPotionsController : Singleton<HealPotionsController>
 
         _potionsCount--;
 
-        _health.CurrentHealth = Mathf.Clamp(_health.currentHealth + _healAmount, 0, _health.MaxHealth);
-
-        UIHealth.Instance.DoHeal(_health.currentHealth);
-        // Health is now above the one half at which the restore-health ad is offered.
-        UIHealth.Instance.HideButton();
+        // A negative damage heals.
+        _dealDamage.Attack(gameObject, -Mathf.Min(_healAmount, _health.MaxHealth - _health.currentHealth), 0f, 0f);
     }
 }

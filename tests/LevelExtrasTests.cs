@@ -56,6 +56,9 @@ namespace Tests
 				Assert.Equal(5, Hearts(game.Do("axis Horizontal 1 0.4", "texts")));
 				Assert.False(Active("HealPotion"));
 				Assert.Equal(6, Hearts(game.Do("press I", "texts")));
+				// The heal goes through DealDamage's restore event: the potion's sound and the healing aura at the hero.
+				Assert.Equal(1, GameObject.Find("HealthPotion").GetComponent<AudioSource>().playCount);
+				Assert.Equal(Hero.transform.position, GameObject.Find("HealingAura(Clone)").transform.position);
 
 				Put(89f);
 				game.Do("axis Horizontal 1 0.5", "press K");
@@ -70,7 +73,7 @@ namespace Tests
 		[Fact]
 		public void Job32_HeartsFallAtZeroTheDiedPopupShowsAndRunesBuyARespawnAtTheCheckpoint()
 		{
-			using (Session game = Level())
+			using (Session game = Level("Runes", "1"))
 			{
 				Put(67f);
 				string shown = game.Do("axis Horizontal 1 1.2", "texts");
@@ -86,8 +89,13 @@ namespace Tests
 				Assert.Equal(6, Hearts(shown));
 				Assert.Contains("Player at (68.0, 1.0, 0.0)", shown);
 				Assert.DoesNotContain("DiedText", shown);
-				Assert.Equal(9, PlayerPrefs.GetInt("Runes"));
+				Assert.Equal(0, PlayerPrefs.GetInt("Runes"));
 				Assert.Equal(1f, Time.timeScale);
+
+				// No rune is left for a second one.
+				Assert.Contains("DiedText: ", Drown(game));
+				Assert.Contains("DiedText: ", game.Do("click RespawnRunesButton", "wait 0.1", "texts"));
+				Assert.Equal(0, PlayerPrefs.GetInt("Runes"));
 			}
 		}
 

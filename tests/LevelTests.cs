@@ -75,6 +75,11 @@ namespace Tests
 				game.Do("axis Horizontal -1 1");
 				Assert.True(Hero.transform.position.x < 0f);
 				Assert.Equal(0f, rig.position.x, 3);
+
+				// The left edge's wall, passed during the run-in, stops it now.
+				game.Do("axis Horizontal -1 4");
+				Assert.Equal(-1f, Hero.transform.position.x, 1);
+				Assert.Equal(1f, Hero.transform.position.y, 1);
 			}
 		}
 

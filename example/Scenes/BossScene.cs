@@ -20,6 +20,8 @@ namespace Example
 			LevelParts parts = LevelScene.Common(14);
 			Transform world = parts.World;
 			parts.Goal.transform.position = new Vector3(40f, 1f, 0f);
+			// The comics gallery lies left of the start (see the end), so the left edge's wall stands past it.
+			parts.LeftCameraEdge.GetComponent<BoxCollider>().center = new Vector3(-30f, 4f, 0f);
 
 			// The speakers' portraits that FrameController loads for the comics' phrases.
 			Resources.Register("Jarl", new Sprite { name = "Jarl" });

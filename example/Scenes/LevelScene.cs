@@ -78,6 +78,20 @@ namespace Example
 			Solid("Platform1", world, new Vector3(60f, 2.75f, 0f), new Vector3(4f, 0.5f, 4f), GroundLayer);
 			Coin("Coin4", world, new Vector3(60f, 4f, 0f));
 
+			// What the level's goals need (60 coins, 4 kills, 3 runes): rows of coins along the runs, the other
+			// enemies and chests (the fifth coin is on LevelExtras' ledge).
+			int coin = 6;
+			foreach (Vector2 row in new[] { new Vector2(13f, 24f), new Vector2(34f, 39f), new Vector2(41f, 45f), new Vector2(50f, 57f),
+				new Vector2(157f, 162f), new Vector2(166f, 178f), new Vector2(186f, 190f) })
+			{
+				for (float x = row.x; x <= row.y; x++) Coin("Coin" + coin++, world, new Vector3(x, 1f, 0f));
+			}
+			Enemy(world, "Enemy2", new Vector3(47f, 1f, 0f), 2f);
+			Chest(world, "Chest2", new Vector3(64f, 0.5f, 0f));
+			Chest(world, "Chest3", new Vector3(164f, 0.5f, 0f));
+			Enemy(world, "Enemy3", new Vector3(170f, 1f, 0f), 2f);
+			Enemy(world, "Enemy4", new Vector3(195f, 1f, 0f), 1f);
+
 			LevelExtras.Create(parts);
 		}
 
@@ -126,7 +140,11 @@ namespace Example
 			// The world: ground from behind the run-in to past the goal, the left edge the run-in ends at, the goal.
 			parts.World = Obj("World").transform;
 			Solid("Ground", parts.World, new Vector3(60f, -0.5f, 0f), new Vector3(180f, 1f, 4f), GroundLayer);
-			parts.LeftCameraEdge = Obj("LeftCameraEdge", parts.World, new Vector3(0f, 1f, 0f)).transform;
+			GameObject leftEdge = Obj("LeftCameraEdge", parts.World, new Vector3(0f, 1f, 0f));
+			parts.LeftCameraEdge = leftEdge.transform;
+			// Its wall stands just behind where the run-in ends: the hero passes it while entering, and not after.
+			Add<BoxCollider>(leftEdge, "center", new Vector3(-2f, 4f, 0f), "size", new Vector3(1f, 10f, 4f));
+			Add<LeftCameraEdgeCollider>(leftEdge);
 			parts.Goal = Obj("Goal", parts.World, new Vector3(120f, 1f, 0f));
 			parts.Goal.layer = HeroOnlyLayer;
 			Box(parts.Goal, new Vector3(1f, 4f, 4f), true);
