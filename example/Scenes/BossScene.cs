@@ -2,6 +2,7 @@ using Lean;
 using SmartLocalization.Editor;
 using SymeRio;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Example.Build;
 
@@ -62,10 +63,10 @@ namespace Example
 				});
 
 			// The comics gallery, left of where the run-in starts.
-			Comic1(parts.Canvas, world, -16f);
-			Comic3(parts.Canvas, world, -19f);
-			Comic4(parts.Canvas, world, -22f);
-			Comic5(parts.Canvas, world, -25f);
+			Comic<Comics1>(parts.Canvas, world, -16f, 1, 3, "BlackFone", "Flasher", "FoneBack", "FoneFront", "Man1", "Man2");
+			Comic<Comics3>(parts.Canvas, world, -19f, 3, 3, "BlackFone", "Flasher", "FoneBack", "FoneFront", "Man1", "Man2", "Man3");
+			Comic<Comics4>(parts.Canvas, world, -22f, 4, 2, "BlackFone", "Flasher", "FoneBack", "Man1", "Man2");
+			Comic<Comics5>(parts.Canvas, world, -25f, 5, 3, "BlackFone", "Flasher", "FoneBack", "FoneFront", "Man1", "Man2", "Spiders");
 			ComicController(parts.Canvas, world, -28f);
 		}
 
@@ -142,28 +143,13 @@ namespace Example
 			return ai;
 		}
 
-		/// <summary>A wolf the boss calls (BossMinion): a melee enemy without a patrol that chases the hero.</summary>
+		/// <summary>A wolf the boss calls (BossMinion): the level's enemy body, without a patrol, that chases the hero and bites.</summary>
 		private static void Minion(GameObject go)
 		{
-			go.tag = "Enemy";
-			go.layer = LevelScene.EnemyLayer;
-			Add<Rigidbody>(go);
-			Box(go, new Vector3(1f, 1f, 1.4f)).material = LevelScene.Frictionless();
-			Add<AudioSource>(go);
-			Add<CharacterMotor>(go, "sidescroller", true);
+			LevelScene.EnemyBody(go, new Vector3(1f, 1f, 1.4f), new Vector3(20f, 3f, 4f), new Vector3(1f, 1f, 1f), "wolf_bite");
 			Add<DealDamage>(go, "_stunTime", 0.2f);
 			Add<Health>(go, "_maxHealth", 20, "_deathAudioClip", new AudioClip { name = "wolf_death" });
-			Add<EnemyBehaviorState>(go);
-			GameObject mesh = Obj("Mesh", go.transform);
-			Animator animator = Add<Animator>(mesh);
-			Add<EnemyAnimationEvents>(mesh);
-			GameObject flash = Obj("Flash", mesh.transform);
-			TriggerParent sight = LevelScene.Zone(go, "SightTrigger", Vector3.zero, new Vector3(20f, 3f, 4f));
-			TriggerParent attack = LevelScene.Zone(go, "AttackTrigger", new Vector3(0f, 0f, 0.9f), new Vector3(1f, 1f, 1f));
-			Attack bite = Fill(new Attack(), "_animationKey", "Attack", "_swingAttackTime", 0.4f, "_audioClip", new AudioClip { name = "wolf_bite" });
-			Add<EnemyAI>(go, "_chaseMelee", new ChaseMelee(), "_flashObject", flash, "animatorController", animator, "sightTrigger", sight,
-				"attackTrigger", attack, "_meleeAttacks", new[] { bite }, "_rangedAttacks", new Attack[0], "_loopedDeathAnimationTime", 1f,
-				"acceleration", 20f, "speedLimit", 5f, "pushForce", 4f, "pushHeight", 2f);
+			Add<EnemyAI>(go, "speedLimit", 5f, "pushForce", 4f, "pushHeight", 2f);
 			Add<BossMinion>(go, "_spawnParticlesPoolName", AvailablePools.SmokePuffPool);
 		}
 
@@ -247,57 +233,23 @@ namespace Example
 			return root;
 		}
 
-		/// <summary>Comics1: two men, the second from the third phrase.</summary>
-		private static void Comic1(Transform canvas, Transform world, float x)
+		/// <summary>
+		/// Comics1, Comics3, Comics4 or Comics5 (one shape): its phrases and their voices, the images named as their fields
+		/// (the layers, the men, the spiders), the tap button; its trigger at x opens it.
+		/// </summary>
+		private static void Comic<T>(Transform canvas, Transform world, float x, int number, int phraseCount, params string[] images)
+			where T : MonoBehaviour
 		{
-			GameObject root = Obj("Comic1", canvas, default(Vector3), false);
+			GameObject root = Obj("Comic" + number, canvas, default(Vector3), false);
 			Transform t = root.transform;
-			Comics1 comic = Add<Comics1>(root);
-			PhrazeController[] phrases = Phrases(t, "comics.1", 3);
-			Add<Comics1>(root, "clips", Voices("comic1", 3), "Phrazes", phrases, "PhrazeControllers", phrases, "BlackFone", Image("BlackFone", t),
-				"Flasher", Image("Flasher", t), "FoneBack", Image("FoneBack", t), "FoneFront", Image("FoneFront", t), "Man1", Image("Man1", t),
-				"Man2", Image("Man2", t), "TapButton", Button("ComicTap", t, comic.OnTap), "myAudio", Add<AudioSource>(root));
-			Initiator(world, "Comic1Trigger", x, root);
-		}
-
-		/// <summary>Comics3: the second man joins after the first tap and gives way to a third after the second.</summary>
-		private static void Comic3(Transform canvas, Transform world, float x)
-		{
-			GameObject root = Obj("Comic3", canvas, default(Vector3), false);
-			Transform t = root.transform;
-			Comics3 comic = Add<Comics3>(root);
-			PhrazeController[] phrases = Phrases(t, "comics.3", 3);
-			Add<Comics3>(root, "clips", Voices("comic3", 3), "Phrazes", phrases, "PhrazeControllers", phrases, "BlackFone", Image("BlackFone", t),
-				"Flasher", Image("Flasher", t), "FoneBack", Image("FoneBack", t), "FoneFront", Image("FoneFront", t), "Man1", Image("Man1", t),
-				"Man2", Image("Man2", t), "Man3", Image("Man3", t), "TapButton", Button("ComicTap", t, comic.OnTap), "myAudio", Add<AudioSource>(root));
-			Initiator(world, "Comic3Trigger", x, root);
-		}
-
-		/// <summary>Comics4: two men fading in together, no front layer.</summary>
-		private static void Comic4(Transform canvas, Transform world, float x)
-		{
-			GameObject root = Obj("Comic4", canvas, default(Vector3), false);
-			Transform t = root.transform;
-			Comics4 comic = Add<Comics4>(root);
-			PhrazeController[] phrases = Phrases(t, "comics.4", 2);
-			Add<Comics4>(root, "clips", Voices("comic4", 2), "Phrazes", phrases, "PhrazeControllers", phrases, "BlackFone", Image("BlackFone", t),
-				"Flasher", Image("Flasher", t), "FoneBack", Image("FoneBack", t), "Man1", Image("Man1", t), "Man2", Image("Man2", t),
-				"TapButton", Button("ComicTap", t, comic.OnTap), "myAudio", Add<AudioSource>(root));
-			Initiator(world, "Comic4Trigger", x, root);
-		}
-
-		/// <summary>Comics5: two men, and the spiders from the third phrase.</summary>
-		private static void Comic5(Transform canvas, Transform world, float x)
-		{
-			GameObject root = Obj("Comic5", canvas, default(Vector3), false);
-			Transform t = root.transform;
-			Comics5 comic = Add<Comics5>(root);
-			PhrazeController[] phrases = Phrases(t, "comics.5", 3);
-			Add<Comics5>(root, "clips", Voices("comic5", 3), "Phrazes", phrases, "PhrazeControllers", phrases, "BlackFone", Image("BlackFone", t),
-				"Flasher", Image("Flasher", t), "FoneBack", Image("FoneBack", t), "FoneFront", Image("FoneFront", t), "Man1", Image("Man1", t),
-				"Man2", Image("Man2", t), "Spiders", Image("Spiders", t), "TapButton", Button("ComicTap", t, comic.OnTap),
-				"myAudio", Add<AudioSource>(root));
-			Initiator(world, "Comic5Trigger", x, root);
+			T comic = Add<T>(root);
+			PhrazeController[] phrases = Phrases(t, "comics." + number, phraseCount);
+			Fill(comic, "clips", Voices("comic" + number, phraseCount), "Phrazes", phrases, "PhrazeControllers", phrases);
+			foreach (string image in images) Set(comic, image, Image(image, t));
+			// The button's listener names its method, as in a scene file.
+			UnityAction onTap = (UnityAction)System.Delegate.CreateDelegate(typeof(UnityAction), comic, "OnTap");
+			Fill(comic, "TapButton", Button("ComicTap", t, onTap), "myAudio", Add<AudioSource>(root));
+			Initiator(world, root.name + "Trigger", x, root);
 		}
 
 		/// <summary>ComicsController: two speakers and their phrases, everything hidden until it shows them.</summary>

@@ -477,35 +477,45 @@ namespace Example
 			Transform left = Obj("WaypointLeft", group, new Vector3(-patrolRange, 0f, 0f)).transform;
 			Transform right = Obj("WaypointRight", group, new Vector3(patrolRange, 0f, 0f)).transform;
 			GameObject enemy = Obj(name, group);
+			EnemyBody(enemy, new Vector3(1f, 2f, 1f), new Vector3(12f, 20f, 12f), new Vector3(1.2f, 2f, 1.2f), "enemy_swing");
+			Add<Health>(enemy, "_maxHealth", 30, "_deathAudioClip", new AudioClip { name = "enemy_death" });
+			TriggerParent recoil = Zone(enemy, "RecoilTrigger", new Vector3(0f, 1.3f, 0f), new Vector3(1f, 0.6f, 1f));
+			MoveToPoints patrol = Add<MoveToPoints>(Obj("Patrol", enemy.transform), "_waypoints", new[] { right, left }, "_loop", true);
+			Add<EnemyAI>(enemy, "moveToPointsScript", patrol, "_recoilTrigger", recoil, "speedLimit", 4f, "pushForce", 6f, "pushHeight", 3f);
+			return enemy;
+		}
+
+		/// <summary>
+		/// The body every melee enemy shares (the level's enemies, the boss's wolves): tag and layer, a frictionless box of the
+		/// given size, motor, DealDamage, Health, the mesh with its animator and flash, sight and attack zones, and an EnemyAI
+		/// that chases and has one swing. The caller sets the rest (health, speed, ...) on the same components: Add finds them.
+		/// </summary>
+		public static void EnemyBody(GameObject enemy, Vector3 size, Vector3 sightSize, Vector3 attackSize, string swingClip)
+		{
 			enemy.tag = "Enemy";
 			enemy.layer = EnemyLayer;
 			Add<Rigidbody>(enemy);
-			Box(enemy, new Vector3(1f, 2f, 1f)).material = Frictionless();
+			Box(enemy, size).material = Frictionless();
 			Add<AudioSource>(enemy);
 			Add<CharacterMotor>(enemy, "sidescroller", true);
 			Add<DealDamage>(enemy);
-			Add<Health>(enemy, "_maxHealth", 30, "_deathAudioClip", new AudioClip { name = "enemy_death" });
+			Add<Health>(enemy);
 			Add<EnemyBehaviorState>(enemy);
 
 			GameObject mesh = Obj("Mesh", enemy.transform);
 			Animator animator = Add<Animator>(mesh);
 			Add<EnemyAnimationEvents>(mesh);
 			GameObject flash = Obj("Flash", mesh.transform);
-			TriggerParent sight = Zone(enemy, "SightTrigger", Vector3.zero, new Vector3(12f, 20f, 12f));
-			TriggerParent attack = Zone(enemy, "AttackTrigger", new Vector3(0f, 0f, 0.9f), new Vector3(1.2f, 2f, 1.2f));
-			TriggerParent recoil = Zone(enemy, "RecoilTrigger", new Vector3(0f, 1.3f, 0f), new Vector3(1f, 0.6f, 1f));
-			GameObject patrol = Obj("Patrol", enemy.transform);
-			MoveToPoints moveToPoints = Add<MoveToPoints>(patrol, "_waypoints", new[] { right, left }, "_loop", true);
+			TriggerParent sight = Zone(enemy, "SightTrigger", Vector3.zero, sightSize);
+			TriggerParent attack = Zone(enemy, "AttackTrigger", new Vector3(0f, 0f, 0.9f), attackSize);
 
 			Attack swing = new Attack();
 			Set(swing, "_animationKey", "Attack");
 			Set(swing, "_swingAttackTime", 0.4f);
-			Set(swing, "_audioClip", new AudioClip { name = "enemy_swing" });
-			Add<EnemyAI>(enemy, "_chaseMelee", new ChaseMelee(), "_flashObject", flash, "animatorController", animator,
-				"moveToPointsScript", moveToPoints, "sightTrigger", sight, "attackTrigger", attack, "_recoilTrigger", recoil,
-				"_meleeAttacks", new[] { swing }, "_rangedAttacks", new Attack[0], "_loopedDeathAnimationTime", 1f,
-				"acceleration", 20f, "speedLimit", 4f, "pushForce", 6f, "pushHeight", 3f);
-			return enemy;
+			Set(swing, "_audioClip", new AudioClip { name = swingClip });
+			Add<EnemyAI>(enemy, "_chaseMelee", new ChaseMelee(), "_flashObject", flash, "animatorController", animator, "sightTrigger", sight,
+				"attackTrigger", attack, "_meleeAttacks", new[] { swing }, "_rangedAttacks", new Attack[0], "_loopedDeathAnimationTime", 1f,
+				"acceleration", 20f);
 		}
 
 		/// <summary>A material that lets bodies slide; the hero and the enemies move themselves.</summary>
