@@ -145,6 +145,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job34_EveryCoinEnemyAndChestOfTheLevelEarnsTheThreeStars()
+		{
+			using (Session game = Level())
+			{
+				foreach (EnemyAI enemy in Host.FindAll<EnemyAI>()) Hero.GetComponent<DealDamage>().Attack(enemy.gameObject, 30, 0f, 0f);
+				game.Do("wait 1.5");
+				foreach (Collectible coin in Host.FindAll<Collectible>())
+				{
+					Put(coin.transform.position.x, coin.transform.position.y);
+					game.Do("wait 0.02");
+				}
+				foreach (Chest chest in Host.FindAll<Chest>())
+				{
+					Put(chest.transform.position.x - 1f);
+					game.Do("press K", "wait 1", "press K", "wait 1");
+				}
+				Put(200f);
+				string shown = game.Do("axis Horizontal 1 1", "wait 1", "texts", "pos CoinsStar", "pos KillsStar", "pos RunesStar");
+				Assert.Contains("CoinsResult: 60 / 60\nCoinsMultiplied: x1: 60\nKillsResult: 4 / 4\nRunesResult: 3 / 3", shown.Replace("\r", ""));
+				Assert.DoesNotContain("no object", shown);
+				Assert.Equal(new[] { 60, 4, 3 }, new[] { "Coins", "Kill", "Runes" }.Select(r => PlayerPrefs.GetInt("LevelResults.0." + r + "Result")));
+			}
+		}
+
+		[Fact]
 		public void Job35_AHintPausesUntilItsKeyIsShownOnceAndPopupsFadeInNearTheRopeAndThePlatform()
 		{
 			using (Session game = new Session())

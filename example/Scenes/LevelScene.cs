@@ -81,7 +81,7 @@ namespace Example
 			// What the level's goals need (60 coins, 4 kills, 3 runes): rows of coins along the runs, the other
 			// enemies and chests (the fifth coin is on LevelExtras' ledge).
 			int coin = 6;
-			foreach (Vector2 row in new[] { new Vector2(13f, 24f), new Vector2(34f, 39f), new Vector2(41f, 45f), new Vector2(50f, 57f),
+			foreach (Vector2 row in new[] { new Vector2(14f, 25f), new Vector2(34f, 39f), new Vector2(41f, 45f), new Vector2(50f, 57f),
 				new Vector2(157f, 162f), new Vector2(166f, 178f), new Vector2(186f, 190f) })
 			{
 				for (float x = row.x; x <= row.y; x++) Coin("Coin" + coin++, world, new Vector3(x, 1f, 0f));
@@ -89,7 +89,7 @@ namespace Example
 			Enemy(world, "Enemy2", new Vector3(47f, 1f, 0f), 2f);
 			Chest(world, "Chest2", new Vector3(64f, 0.5f, 0f));
 			Chest(world, "Chest3", new Vector3(164f, 0.5f, 0f));
-			Enemy(world, "Enemy3", new Vector3(170f, 1f, 0f), 2f);
+			Enemy(world, "Enemy3", new Vector3(173f, 1f, 0f), 1.5f);
 			Enemy(world, "Enemy4", new Vector3(195f, 1f, 0f), 1f);
 
 			LevelExtras.Create(parts);
