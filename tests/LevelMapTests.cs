@@ -89,6 +89,7 @@ namespace Tests
 				Assert.Contains("MapCamera at (60.0, 40.0, 20.0)", shown);
 				Assert.Contains("MapCamera at (60.0, 40.0, 120.0)", shown);
 				Assert.EndsWith("MapCamera at (60.0, 40.0, 20.0)\n", shown.Replace("\r", ""));
+				Assert.Contains("MapCamera at (60.0, 40.0, 60.0)", game.Do("mouse 100 300 down", "mouse 300 300 drag", "mouse 300 300 up", "pos MapCamera"));
 
 				shown = game.Do("click Level1", "wait 3", "press Escape", "texts");
 				Assert.DoesNotContain("LevelTitle", shown);

@@ -284,7 +284,7 @@ namespace Example
 
 	/// <summary>
 	/// The event system's part for an object the player touches (an EventTrigger in the scene): pointer down inside
-	/// the area, drag while held and moved (with the engine's "Mouse X" axis set to the move), pointer up, and a
+	/// the area, drag while held and moved (the engine's "Mouse X" axis gives the move), pointer up, and a
 	/// click when the press was not dragged.
 	/// </summary>
 	public class PointerTrigger : MonoBehaviour
@@ -312,12 +312,9 @@ namespace Example
 			}
 			else if (_pressed && Input.GetMouseButton(0) && mouse != _last)
 			{
-				// Unity's "Mouse X" is the pointer's move times 0.1.
-				Input.SetAxis("Mouse X", (mouse.x - _last.x) * 0.1f);
 				_dragged = true;
 				_last = mouse;
 				drag.Invoke();
-				Input.SetAxis("Mouse X", 0f);
 			}
 			else if (_pressed && !Input.GetMouseButton(0))
 			{

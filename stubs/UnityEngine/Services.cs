@@ -24,13 +24,24 @@ namespace UnityEngine
 		private static HashSet<KeyCode> _heldBefore = new HashSet<KeyCode>();
 		private static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
 		private static bool _mouse, _mouseBefore;
+		private static Vector3 _mousePositionBefore;
+
+		// The engine's "Mouse X" / "Mouse Y" are the pointer's move since the last frame times the axis sensitivity,
+		// 0.1 by default: a 200-pixel drag in one frame gives 20.
+		private const float MouseSensitivity = 0.1f;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return 0; } }
 		public static bool anyKey { get { return _held.Count > 0 || _mouse; } }
 
 		public static bool GetKeyDown(KeyCode key) { return _held.Contains(key) && !_heldBefore.Contains(key); }
-		public static float GetAxisRaw(string axisName) { return _axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		public static float GetAxisRaw(string axisName)
+		{
+			if (axisName == "Mouse X") return (mousePosition.x - _mousePositionBefore.x) * MouseSensitivity;
+			if (axisName == "Mouse Y") return (mousePosition.y - _mousePositionBefore.y) * MouseSensitivity;
+			return _axes.TryGetValue(axisName, out float v) ? v : 0f;
+		}
+
 		public static bool GetMouseButton(int button) { return button == 0 && _mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _mouse && !_mouseBefore; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !_mouse && _mouseBefore; }
@@ -39,12 +50,19 @@ namespace UnityEngine
 		// Host side.
 		public static void SetKey(KeyCode key, bool held) { if (held) _held.Add(key); else _held.Remove(key); }
 		public static void SetAxis(string axisName, float value) { _axes[axisName] = value; }
-		public static void SetMouse(Vector3 position, bool held) { mousePosition = position; _mouse = held; }
+		// A press lands where the pointer already was, so the press's own frame shows no move.
+		public static void SetMouse(Vector3 position, bool held)
+		{
+			if (held && !_mouse) _mousePositionBefore = position;
+			mousePosition = position;
+			_mouse = held;
+		}
 
 		internal static void EndFrame()
 		{
 			_heldBefore = new HashSet<KeyCode>(_held);
 			_mouseBefore = _mouse;
+			_mousePositionBefore = mousePosition;
 		}
 
 		internal static void Reset()
@@ -53,7 +71,7 @@ namespace UnityEngine
 			_heldBefore.Clear();
 			_axes.Clear();
 			_mouse = _mouseBefore = false;
-			mousePosition = Vector3.zero;
+			mousePosition = _mousePositionBefore = Vector3.zero;
 		}
 	}
 
