@@ -21,8 +21,6 @@ namespace UnityEngine
 		public AudioClip lastPlayed { get; private set; }
 		public int playCount { get; private set; }
 
-		public static AudioClip LastClipAtPoint { get; private set; }
-
 		public bool isPlaying { get { return _playing && clip != null && (loop || Time.unscaledTime < _until); } }
 
 		public void Play()
@@ -42,7 +40,7 @@ namespace UnityEngine
 			playCount++;
 		}
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { LastClipAtPoint = clip; }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 
 		internal override void OnLive(bool live)
 		{
@@ -68,7 +66,6 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) { parameters[id] = value; }
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { parameters[id] = value; }
-		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetTrigger(int id) { parameters[id] = true; }
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public bool GetBool(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b; }
@@ -102,7 +99,6 @@ namespace UnityEngine
 
 	public class TextMesh : Component
 	{
-		public string text;
 	}
 
 	public class Texture : ScriptableAsset
@@ -115,12 +111,10 @@ namespace UnityEngine
 
 	public class Sprite : ScriptableAsset
 	{
-		public Texture2D texture { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture?.name }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture?.name }; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
 	public class Camera : Behaviour
 	{

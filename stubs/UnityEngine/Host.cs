@@ -236,7 +236,7 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; private set; }
-		public static float fixedDeltaTime { get; set; } = Host.FrameTime;
+		public static float fixedDeltaTime { get; } = Host.FrameTime;
 		public static float timeScale { get; set; } = 1f;
 
 		internal static void BeginFrame(float dt)
@@ -263,12 +263,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	public class WaitForSecondsRealtime : CustomYieldInstruction
@@ -347,7 +344,7 @@ namespace UnityEngine
 					continue;
 				}
 				object current = top.Current;
-				if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+				if (current is IEnumerator nested)
 				{
 					_stack.Push(nested);
 					continue;

@@ -77,7 +77,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
-		internal bool wasActive;
 		internal bool keepOnLoad;
 		internal bool isAsset;
 
@@ -139,15 +138,11 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-		public T[] GetComponents<T>() { return transform.GetComponents<T>(); }
 
 		public static GameObject Find(string name)
 		{
 			return Host.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -176,7 +171,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		/// <summary>A component's name is its GameObject's.</summary>
 		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
 
@@ -217,16 +212,6 @@ namespace UnityEngine
 			for (Transform t = transform; t != null; t = t.parent)
 				found.AddRange(t.gameObject.components.Where(c => !c.destroyed).OfType<T>());
 			return found.ToArray();
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver)
-		{
-			gameObject.BroadcastMessage(methodName, parameter, options);
 		}
 
 		// Called by the host when the component goes live (enabled in an active object) or stops being live.
@@ -312,8 +297,6 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return children[index]; }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{

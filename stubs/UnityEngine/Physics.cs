@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's 3D physics, plain: axis-aligned boxes from Box, Sphere and Capsule
+// Stand-in for the Unity engine's 3D physics, plain: axis-aligned boxes from Box and Capsule
 // colliders, Rigidbody velocity with gravity and forces, bodies pushed out of solid colliders, simple friction, the layer collision matrix,
 // trigger and collision messages, and raycasts against the boxes. No rotation physics.
 using System;
@@ -9,12 +9,12 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
-	public enum PhysicMaterialCombine { Average, Minimum, Multiply, Maximum }
+	public enum PhysicMaterialCombine { Average, Multiply }
 
 	[Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
 
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum RigidbodyInterpolation { None, Interpolate }
 
 	public class PhysicMaterial : ScriptableAsset
 	{
@@ -65,12 +65,6 @@ namespace UnityEngine
 		protected override Vector3 LocalSize { get { return size; } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-		protected override Vector3 LocalSize { get { return Vector3.one * radius * 2f; } }
-	}
-
 	public class CapsuleCollider : Collider
 	{
 		public float radius = 0.5f;
@@ -110,8 +104,6 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			switch (mode)
@@ -139,16 +131,12 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject { get; internal set; }
-		public Collider collider { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public float distance { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
@@ -296,8 +284,8 @@ namespace UnityEngine
 
 		private static void SendCollision(string message, Collider a, Collider b)
 		{
-			Deliver(a, message, new Collision { gameObject = b.gameObject, collider = b });
-			Deliver(b, message, new Collision { gameObject = a.gameObject, collider = a });
+			Deliver(a, message, new Collision { gameObject = b.gameObject });
+			Deliver(b, message, new Collision { gameObject = a.gameObject });
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -312,14 +300,9 @@ namespace UnityEngine
 				if (!RayBox(origin, d, c.bounds, out float t, out Vector3 normal) || t > best) continue;
 				best = t;
 				found = true;
-				hitInfo = new RaycastHit { collider = c, distance = t, point = origin + d * t, normal = normal };
+				hitInfo = new RaycastHit { collider = c, normal = normal };
 			}
 			return found;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(origin, direction, out hitInfo, maxDistance, ~0);
 		}
 
 		private static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t, out Vector3 normal)

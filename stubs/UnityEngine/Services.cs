@@ -129,7 +129,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
@@ -183,14 +182,14 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsPlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
-	public enum SystemLanguage { English, Russian, Czech, Unknown }
+	public enum SystemLanguage { English }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 		public static string persistentDataPath { get; set; } =
 			Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
 
@@ -201,17 +200,16 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 1920;
-		public static int height { get; set; } = 1080;
+		public static int width { get; } = 1920;
+		public static int height { get; } = 1080;
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { ForceSoftware }
 
 	public static class Cursor
 	{
 		public static bool visible { get; set; } = true;
-		public static Texture2D texture { get; private set; }
-		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Cursor.texture = texture; }
+		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
 	}
 
 	public static class QualitySettings
@@ -223,23 +221,19 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
 		public string name { get; internal set; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class SceneManager
 	{
 		private static Scene _active;
 		private static string _pending;
-		private static AsyncOperation _pendingOperation;
 
 		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
@@ -250,21 +244,18 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			_pending = sceneName;
-			return _pendingOperation = new AsyncOperation();
+			return new AsyncOperation();
 		}
 
 		internal static void ProcessPending()
 		{
 			if (_pending == null) return;
 			string name = _pending;
-			AsyncOperation operation = _pendingOperation;
 			_pending = null;
-			_pendingOperation = null;
 			foreach (GameObject go in Host.AllObjects().Where(g => g.transform.parent == null && !g.keepOnLoad)) Host.DestroyNow(go);
 			_active = new Scene { name = name };
 			Console.WriteLine("Loaded scene " + name);
 			Host.Load(() => sceneLoaded?.Invoke(_active, LoadSceneMode.Single));
-			if (operation != null) operation.isDone = true;
 		}
 
 		internal static void Reset()

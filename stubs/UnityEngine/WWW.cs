@@ -1,8 +1,6 @@
 // Stand-in for Unity's WWW and WWWForm web requests, which the game uses only to ask the licence
 // server: nothing is sent anywhere; every request completes at once, without error, and the server's
 // reply is always a refusal.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction
@@ -35,11 +33,8 @@ namespace UnityEngine
 
 	public class WWWForm
 	{
-		private readonly Dictionary<string, string> _fields = new Dictionary<string, string>();
-
 		public void AddField(string fieldName, string value)
 		{
-			_fields[fieldName] = value;
 		}
 	}
 }
