@@ -24,13 +24,24 @@ namespace UnityEngine
 		private static HashSet<KeyCode> _heldBefore = new HashSet<KeyCode>();
 		private static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
 		private static bool _mouse, _mouseBefore;
+		private static Vector3 _mousePositionBefore;
+
+		// The engine's "Mouse X" / "Mouse Y" are the pointer's move since the last frame times the axis sensitivity,
+		// 0.1 by default: a 200-pixel drag in one frame gives 20.
+		private const float MouseSensitivity = 0.1f;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return 0; } }
 		public static bool anyKey { get { return _held.Count > 0 || _mouse; } }
 
 		public static bool GetKeyDown(KeyCode key) { return _held.Contains(key) && !_heldBefore.Contains(key); }
-		public static float GetAxisRaw(string axisName) { return _axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		public static float GetAxisRaw(string axisName)
+		{
+			if (axisName == "Mouse X") return (mousePosition.x - _mousePositionBefore.x) * MouseSensitivity;
+			if (axisName == "Mouse Y") return (mousePosition.y - _mousePositionBefore.y) * MouseSensitivity;
+			return _axes.TryGetValue(axisName, out float v) ? v : 0f;
+		}
+
 		public static bool GetMouseButton(int button) { return button == 0 && _mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _mouse && !_mouseBefore; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !_mouse && _mouseBefore; }
@@ -39,12 +50,19 @@ namespace UnityEngine
 		// Host side.
 		public static void SetKey(KeyCode key, bool held) { if (held) _held.Add(key); else _held.Remove(key); }
 		public static void SetAxis(string axisName, float value) { _axes[axisName] = value; }
-		public static void SetMouse(Vector3 position, bool held) { mousePosition = position; _mouse = held; }
+		// A press lands where the pointer already was, so the press's own frame shows no move.
+		public static void SetMouse(Vector3 position, bool held)
+		{
+			if (held && !_mouse) _mousePositionBefore = position;
+			mousePosition = position;
+			_mouse = held;
+		}
 
 		internal static void EndFrame()
 		{
 			_heldBefore = new HashSet<KeyCode>(_held);
 			_mouseBefore = _mouse;
+			_mousePositionBefore = mousePosition;
 		}
 
 		internal static void Reset()
@@ -53,7 +71,7 @@ namespace UnityEngine
 			_heldBefore.Clear();
 			_axes.Clear();
 			_mouse = _mouseBefore = false;
-			mousePosition = Vector3.zero;
+			mousePosition = _mousePositionBefore = Vector3.zero;
 		}
 	}
 
@@ -111,7 +129,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
@@ -165,14 +182,14 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsPlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
-	public enum SystemLanguage { English, Russian, Czech, Unknown }
+	public enum SystemLanguage { English }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 		public static string persistentDataPath { get; set; } =
 			Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
 
@@ -183,17 +200,16 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 1920;
-		public static int height { get; set; } = 1080;
+		public static int width { get; } = 1920;
+		public static int height { get; } = 1080;
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { ForceSoftware }
 
 	public static class Cursor
 	{
 		public static bool visible { get; set; } = true;
-		public static Texture2D texture { get; private set; }
-		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Cursor.texture = texture; }
+		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
 	}
 
 	public static class QualitySettings
@@ -205,23 +221,19 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
 		public string name { get; internal set; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class SceneManager
 	{
 		private static Scene _active;
 		private static string _pending;
-		private static AsyncOperation _pendingOperation;
 
 		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
@@ -232,21 +244,18 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			_pending = sceneName;
-			return _pendingOperation = new AsyncOperation();
+			return new AsyncOperation();
 		}
 
 		internal static void ProcessPending()
 		{
 			if (_pending == null) return;
 			string name = _pending;
-			AsyncOperation operation = _pendingOperation;
 			_pending = null;
-			_pendingOperation = null;
 			foreach (GameObject go in Host.AllObjects().Where(g => g.transform.parent == null && !g.keepOnLoad)) Host.DestroyNow(go);
 			_active = new Scene { name = name };
 			Console.WriteLine("Loaded scene " + name);
 			Host.Load(() => sceneLoaded?.Invoke(_active, LoadSceneMode.Single));
-			if (operation != null) operation.isDone = true;
 		}
 
 		internal static void Reset()
