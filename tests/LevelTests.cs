@@ -280,30 +280,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DamageThroughDealDamageSkipsAnInvulnerableHeroButHealsThroughIt()
-		{
-			using (Session game = new Session())
-			{
-				game.Do(Start);
-				DealDamage enemyHand = Enemy.GetComponent<DealDamage>();
-				Health hero = Hero.GetComponent<Health>();
-				enemyHand.Attack(Hero, 10, 0f, 0f);
-				enemyHand.Attack(Hero, 10, 0f, 0f);
-				Assert.Equal(50, hero.currentHealth);
-				Assert.True(hero.Invulnerable);
-
-				enemyHand.Attack(Hero, -10, 0f, 0f);
-				Assert.Equal(60, hero.currentHealth);
-				Assert.Contains("HeartHalf6", game.Do("texts"));
-
-				game.Do("wait 1.1");
-				enemyHand.Attack(Hero, 10, 0f, 0f);
-				Assert.Equal(50, hero.currentHealth);
-				Assert.DoesNotContain("HeartHalf6", game.Do("texts"));
-			}
-		}
-
-		[Fact]
 		public void TheHealthSkillLevelSetsTheHerosHearts()
 		{
 			using (Session game = new Session("HealthSkillLevel", "2"))

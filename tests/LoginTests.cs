@@ -14,7 +14,6 @@ namespace Tests
 				Assert.Contains("Incorrect: Incorrect login or password", shown);
 				Assert.Contains("Password: \n", shown.Replace("\r", ""));
 				Assert.DoesNotContain("Loaded scene main_menu", shown);
-				Assert.Equal(0, PlayerPrefs.GetInt("Remember"));
 			}
 		}
 

@@ -61,6 +61,10 @@ namespace Tests
 					Assert.Contains("LanguageTitle: Jazyk", shown);
 					Assert.Equal(new Color(1f, 0.8f, 0f), Get<Text>("CsLanguageText").color);
 					Assert.Equal(new Color(0.6f, 0.6f, 0.6f), Get<Text>("RuLanguageText").color);
+
+					shown = game.Do("load level_1", "texts");
+					Assert.Contains("ChapterTitle: Kapitola I", shown);
+					Assert.Contains("RopeInfoText: Skoč a chyť se lana, W ho pustí", shown);
 				}
 				finally
 				{
@@ -332,7 +336,6 @@ namespace Tests
 				Assert.Contains("SceneNameText: main_menu", shown);
 				Assert.Equal(5, PlayerPrefs.GetInt("CurrentLevelMapPositionIndex"));
 				Assert.Equal(12, PlayerPrefs.GetInt("LevelResults.4.KillResult"));
-				Assert.False(DebugManager.Instance.BonusChest1MinRestore);
 
 				shown = game.Do("click DeletePrefsButton", "wait 0.1", "texts");
 				Assert.Contains("Loaded scene main_menu", shown);

@@ -87,7 +87,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void HeroButtonsSwapTheHeroAndItsNameAndTheShownHeroIsBought()
+		public void HeroButtonsSwapTheHeroAndItsNameAndEveryHeroIsShownAsOwned()
 		{
 			using (Session game = new Session("Coins", "1200"))
 			{
@@ -96,9 +96,8 @@ namespace Tests
 				Assert.NotNull(GameObject.Find("CharacterMesh2(Clone)"));
 				Assert.Null(GameObject.Find("CharacterMesh1(Clone)"));
 				Assert.Contains("HeroNameText: Leif", game.Do("click PreviousHeroButton", "click PreviousHeroButton", "click PreviousHeroButton", "texts"));
-				game.Do("click NextHeroButton", "click NextHeroButton", "click NextHeroButton", "click BuyHeroButton", "click ConfirmHeroButton");
-				Assert.Equal(200, PlayerPrefs.GetInt("Coins"));
-				Assert.Equal(1, PlayerPrefs.GetInt("PurchasedPlayerMeshPlayer[2]"));
+				Assert.Contains("no button HeroPriceButton", game.Do("click NextHeroButton", "click HeroPriceButton"));
+				Assert.Equal(1200, PlayerPrefs.GetInt("Coins"));
 			}
 		}
 
@@ -243,11 +242,8 @@ namespace Tests
 				game.Do("load main_menu", "click WeaponsButton", "click AxeItemButton1", "click BuyWeaponButton");
 				Assert.True(Active("NotEnoughCoinsPopup"));
 				Assert.False(Active("PurchasePopup"));
-				game.Do("click NotEnoughCoinsCloseButton", "click WeaponsBackButton", "click NextHeroButton", "click BuyHeroButton", "click ConfirmHeroButton");
-				Assert.True(Active("NotEnoughCoinsPopup"));
 				Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
 				Assert.Equal(0, PlayerPrefs.GetInt("AxesPurchased[1]"));
-				Assert.False(PlayerPrefs.HasKey("PurchasedPlayerMeshPlayer[2]"));
 			}
 		}
 

@@ -14,11 +14,12 @@ namespace Tests
 		private readonly StringWriter _output = new StringWriter();
 		private readonly TextWriter _console = Console.Out;
 		private readonly Runner _runner;
+		private readonly string _saveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
 		public Session(params string[] prefs)
 		{
 			Host.Reset();
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			Application.persistentDataPath = _saveFolder;
 			for (int i = 0; i + 1 < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
 			Console.SetOut(_output);
 			_runner = new Runner(_output);
@@ -36,6 +37,7 @@ namespace Tests
 		{
 			Console.SetOut(_console);
 			Host.Reset();
+			if (Directory.Exists(_saveFolder)) Directory.Delete(_saveFolder, true);
 		}
 	}
 }

@@ -201,7 +201,7 @@ namespace Example
 			GameObject info = Zone("RopeInfo", parts.World, new Vector3(129f, 2f, 0f), new Vector3(4f, 4f, 4f));
 			GameObject popup = Obj("RopeInfoPopup", info.transform);
 			Image("RopeInfoImage", popup.transform).color = new Color(1f, 1f, 1f, 0f);
-			Text("RopeInfoText", popup.transform, "Jump to grab the rope, W to let go").color = new Color(1f, 1f, 1f, 0f);
+			L("RopeInfoText", popup.transform, "level.rope_info").color = new Color(1f, 1f, 1f, 0f);
 			Add<LevelInfoPopup>(info);
 		}
 

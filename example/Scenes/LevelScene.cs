@@ -100,7 +100,7 @@ namespace Example
 		{
 			GameObject chapter = Obj("ChapterText", parts.Canvas);
 			UIChapterText chapterText = Add<UIChapterText>(chapter);
-			Text("ChapterTitle", chapter.transform, "Chapter I");
+			L("ChapterTitle", chapter.transform, "level.chapter.1");
 			Button("ContinueButton", chapter.transform, chapterText.OnContinueClick);
 		}
 

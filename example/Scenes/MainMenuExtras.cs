@@ -1,5 +1,4 @@
 using System.Linq;
-using SmartLocalization.Editor;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -45,14 +44,6 @@ namespace Example
 		private static T Find<T>() where T : Component
 		{
 			return Host.FindAll<T>().First();
-		}
-
-		/// <summary>A text that LocalizedText fills with the key's text in the loaded language.</summary>
-		private static Text L(string name, Transform parent, string key)
-		{
-			Text text = Text(name, parent);
-			Add<LocalizedText>(text.gameObject, "localizedKey", key);
-			return text;
 		}
 
 		/// <summary>Sound toggles, quality levels, the tutorials reset and the way to the language, controls and developers screens.</summary>

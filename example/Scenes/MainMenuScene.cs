@@ -1,5 +1,4 @@
 using System;
-using SmartLocalization.Editor;
 using UnityEngine;
 using UnityEngine.UI;
 using static Example.Build;
@@ -209,14 +208,6 @@ namespace Example
 			}
 		}
 
-		/// <summary>A text that LocalizedText fills with the key's text in the loaded language.</summary>
-		private static Text L(string name, Transform parent, string key)
-		{
-			Text text = Text(name, parent);
-			Add<LocalizedText>(text.gameObject, "localizedKey", key);
-			return text;
-		}
-
 		private static GameObject Popup(Transform parent, string name, string questionKey)
 		{
 			GameObject popup = Obj(name, parent, default(Vector3), false);
@@ -226,7 +217,7 @@ namespace Example
 
 		/// <summary>
 		/// UIPlayerMeshStore's buy buttons and play buttons (Init always marks the hero purchased, so its buy
-		/// buttons stay hidden), and the hero purchase popup that BuyHeroButton opens, whose confirm calls
+		/// buttons stay hidden), and the hero purchase popup that the buy button opens, whose confirm calls
 		/// PlayerMeshStore.Buy.
 		/// </summary>
 		private static void HeroStore(Transform start, GameObject play)
@@ -242,7 +233,7 @@ namespace Example
 			PlayerMeshStore heroStore = Add<PlayerMeshStore>(Obj("PlayerMeshStore"), "_costs", new[] { 500, 0, 1000, 1500, 2000, 2500 },
 				"_selectedPlayerMeshIndex", 1);
 			Set(view, "playerMeshStore", heroStore);
-			Button("BuyHeroButton", start, view.ShowPurchasePlayerMeshPopup);
+			priceButton.GetComponent<Button>().onClick.AddListener(view.ShowPurchasePlayerMeshPopup);
 			Button confirm = Button("ConfirmHeroButton", popup.transform, heroStore.Buy);
 			confirm.onClick.AddListener(() => popup.SetActive(false));
 			Button("CancelHeroButton", popup.transform, () => popup.SetActive(false));
