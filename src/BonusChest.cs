@@ -92,9 +92,9 @@ public class BonusChest : Singleton<BonusChest>
 		while (diffDateTime.TotalSeconds > 0)
 		{
 			diffDateTime = BonusChestManager.Instance.RestoreDateTime - DateTime.Now;
-			// Text is hours:minutes. A zero minute shows as 01 so the timer never reads 00:00
-			// while time remains: 0h 0m 40s shows "00:01".
-			var minutes = diffDateTime.Minutes == 0 ? 1 : diffDateTime.Minutes;
+			// Text is hours:minutes. A zero minute in the last hour shows as 01 so the timer never
+			// reads 00:00 while time remains: 0h 0m 40s shows "00:01".
+			var minutes = diffDateTime.Minutes == 0 && diffDateTime.Hours == 0 ? 1 : diffDateTime.Minutes;
 			_timerText.text = diffDateTime.Hours.ToString("D2") + ":" + minutes.ToString("D2");
 			yield return delay;
 		}

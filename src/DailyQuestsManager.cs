@@ -116,6 +116,9 @@ public class DailyQuestsManager : Singleton<DailyQuestsManager>
         Singleton<Inventory>.Instance.Runes += _rewardRunesAmount;
         GenerateQuests();
         InitDailyQuests();
+        // The old set's handlers go, the new set's are added.
+        OnDisable();
+        TrackDailyQuests();
         _dailyQuestsCompleted = false;
         OnDailyQuestsRewarded?.Invoke();
     }

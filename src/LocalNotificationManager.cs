@@ -38,15 +38,18 @@ public class LocalNotificationManager : MonoBehaviour
 
     private void OnDisable()
     {
+        BonusChestManager.OnReady -= BonusChestManagerOnReady;
+        BonusChestManager.OnInitRestore -= BonusChestManagerOnInitRestore;
+    }
+
+    private void OnDestroy()
+    {
         // LanguageManager may already be gone during shutdown, so unsubscribing is guarded by
         // HasInstance.
         if (LanguageManager.HasInstance)
         {
             LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
         }
-
-        BonusChestManager.OnReady -= BonusChestManagerOnReady;
-        BonusChestManager.OnInitRestore -= BonusChestManagerOnInitRestore;
     }
 
     private void Start()

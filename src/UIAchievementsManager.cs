@@ -70,8 +70,8 @@ public class UIAchievementsManager : Singleton < UIAchievementsManager >
     /// </summary>
     private IEnumerator AnimatingButton() {
         while ( true ) {
-            yield return StartCoroutine( Toggle( _activeButtonImage, true ) );
-            yield return StartCoroutine( Toggle( _activeButtonImage, false ) );
+            yield return Toggle( _activeButtonImage, true );
+            yield return Toggle( _activeButtonImage, false );
         }
     }
 

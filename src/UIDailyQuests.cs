@@ -82,6 +82,8 @@ public class UIDailyQuests : MonoBehaviour
 
             if (currentCount >= goalCount)
             {
+                _uiDailyQuests[i].Done.GetComponent<Text>().color = _doneActiveColor;
+
                 _uiDailyQuests[i].Done.SetActive(true);
 
                 _uiDailyQuests[i].CountText.gameObject.SetActive(false);
@@ -132,9 +134,9 @@ public class UIDailyQuests : MonoBehaviour
         // Loops until stopped from OnDailyQuestsRewarded.
         while(true)
         {
-            yield return StartCoroutine(Toggle(_activeButtonImage, true));
+            yield return Toggle(_activeButtonImage, true);
 
-            yield return StartCoroutine(Toggle(_activeButtonImage, false));
+            yield return Toggle(_activeButtonImage, false);
         }
     }
 

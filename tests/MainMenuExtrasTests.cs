@@ -48,10 +48,13 @@ namespace Tests
 			{
 				try
 				{
-					Assert.Contains("LanguageTitle: Language", game.Do("load main_menu", "click SettingsButton", "click LanguageButton", "texts"));
+					game.Do("load main_menu");
+					Text heroName = Get<Text>("HeroNameText");
+					Assert.Contains("LanguageTitle: Language", game.Do("click SettingsButton", "click LanguageButton", "texts"));
 					string shown = game.Do("click RuLanguageButton", "texts");
 					Assert.Contains("LanguageTitle: Язык", shown);
 					Assert.Contains("RateUsText: Нравится игра? Оцени её!", shown);
+					Assert.Equal("Бьёрн", heroName.text);
 					Assert.Equal(new Color(1f, 0.8f, 0f), Get<Text>("RuLanguageText").color);
 					Assert.Equal(new Color(0.6f, 0.6f, 0.6f), Get<Text>("EnLanguageText").color);
 					Assert.Equal("ru", PlayerPrefs.GetString("Language"));

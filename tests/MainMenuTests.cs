@@ -132,6 +132,16 @@ namespace Tests
 				game.Do("click TakeQuestsRewardButton");
 				Assert.Equal(10, PlayerPrefs.GetInt("Runes"));
 			}
+			// A one-step quest, shown unfinished, then done: a refresh (the language) shows it done.
+			using (Session game = new Session("CurrentDailyQuests[0].DailyQuestsTypeId", "2", "CurrentDailyQuests[1].DailyQuestsTypeId", "1"))
+			{
+				game.Do("load main_menu", "click DailyQuestsButton");
+				Text done = GameObject.Find("DailyQuest0Done").GetComponent<Text>();
+				Assert.Equal(0.4f, done.color.a);
+				DailyQuestsManager.Instance.DailyQuests[0].CurrentCount = 1;
+				game.Do("click DailyQuestsBackButton", "click SettingsButton", "click LanguageButton", "click EnLanguageButton");
+				Assert.Equal(1f, done.color.a);
+			}
 		}
 
 		[Fact]
@@ -141,6 +151,7 @@ namespace Tests
 			{
 				game.Do("load main_menu");
 				Assert.True(Active("DailyQuestsReadyIcon"));
+				Image glow = GameObject.Find("DailyQuestsButtonGlow").GetComponent<Image>();
 				game.Do("click DailyQuestsButton", "click TakeQuestsRewardButton", "click TakeQuestsRewardButton");
 				Assert.Equal(16, PlayerPrefs.GetInt("Runes"));
 				Assert.False(Active("DailyQuestsReadyIcon"));
@@ -151,6 +162,8 @@ namespace Tests
 					types[i] = PlayerPrefs.GetInt("CurrentDailyQuests[" + i + "].DailyQuestsTypeId");
 				}
 				Assert.Equal(3, new System.Collections.Generic.HashSet<int>(types).Count);
+				game.Do("wait 0.2");
+				Assert.Equal(0f, glow.color.a);
 			}
 		}
 
@@ -159,11 +172,14 @@ namespace Tests
 		{
 			using (Session game = new Session("Spend45RunesProgress", "44"))
 			{
-				string shown = game.Do("load main_menu", "click SkillsButton", "click BuySkillButton3", "click SkillsBackButton", "click AchievementsButton", "texts");
+				game.Do("load main_menu", "click SkillsButton", "click BuySkillButton3", "click SkillsBackButton");
+				Image glow = GameObject.Find("AchievementsButtonGlow").GetComponent<Image>();
+				string shown = game.Do("click AchievementsButton", "texts");
 				Assert.Contains("Spend45RunesCount: 45/45", shown);
 				Assert.Contains("BuyAllSkillsCount: 1/29", shown);
-				game.Do("click TakeSpend45RunesButton");
+				game.Do("click TakeSpend45RunesButton", "wait 0.2");
 				Assert.Equal(11, PlayerPrefs.GetInt("Runes"));
+				Assert.Equal(0f, glow.color.a);
 				Assert.Contains("no button TakeSpend45RunesButton", game.Do("click TakeSpend45RunesButton", "load main_menu", "click AchievementsButton", "click TakeSpend45RunesButton"));
 				Assert.Equal(11, PlayerPrefs.GetInt("Runes"));
 			}
