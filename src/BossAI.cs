@@ -48,6 +48,7 @@ public class BossAI : Singleton<BossAI>
 
     private DealDamage dealDamage;
     private Coroutine _stunCoroutine;
+    private Coroutine _afterAttackWaitCoroutine;
 
     private BossBehaviorState _bossBehaviorState;
     public bool IsStunned
@@ -169,7 +170,10 @@ public class BossAI : Singleton<BossAI>
             _lastContinuosAttackParticleSystem.Stop();
         }
 
-        _flashObject.SetActive(true);
+        if (_flashObject != null)
+        {
+            _flashObject.SetActive(true);
+        }
 
         StopAllCoroutines();
 
@@ -309,13 +313,13 @@ public class BossAI : Singleton<BossAI>
         yield return new WaitForSeconds(bossExecutable.SwingTime);
         OnActionStart?.Invoke(new BossActionArgs(bossExecutable));
 
-        if (bossAttack.AttackTrigger.colliding && bossAttack.AttackTrigger.HitObject)
+        if (bossAttack.AttackTrigger && bossAttack.AttackTrigger.colliding && bossAttack.AttackTrigger.HitObject)
         {
             dealDamage.Attack(bossAttack.AttackTrigger.HitObject, bossAttack.Damage, pushHeight,
                 bossAttack.PushForce);
         }
 
-        if (bossAttack.StunTime > 0 && bossAttack.AttackTrigger.colliding && bossAttack.AttackTrigger.HitObject)
+        if (bossAttack.StunTime > 0 && bossAttack.AttackTrigger && bossAttack.AttackTrigger.colliding && bossAttack.AttackTrigger.HitObject)
         {
             PlayerMove.Instance.Stun(bossAttack.StunTime);
         }
@@ -482,6 +486,7 @@ public class BossAI : Singleton<BossAI>
             {
                 OnActionEnd?.Invoke(new BossActionArgs(bossExecutable));
                 _bossBehaviorState.EnemyAttackMode = EnemyAttackMode.None;
+                _bossBehaviorState.Spawning = false;
                 IncrementBossExecutablesIndex();
                 ExecuteLoop();
                 return;
@@ -724,7 +729,7 @@ public class BossAI : Singleton<BossAI>
 
         _bossBehaviorState.Stunned = true;
         yield return new WaitForSeconds(_stunDuration);
-        _bossBehaviorState.Stunned = false;
+        _bossBehaviorState.Stunned = _afterAttackWaitCoroutine != null;
     }
 
     private void AfterAttackWait(IBossExecutable bossExecutable)
@@ -733,7 +738,7 @@ public class BossAI : Singleton<BossAI>
         {
             StopCoroutine(_stunCoroutine);
         }
-        _stunCoroutine = StartCoroutine(AfterAttackWaitCoroutine(bossExecutable));
+        _afterAttackWaitCoroutine = StartCoroutine(AfterAttackWaitCoroutine(bossExecutable));
     }
 
     IEnumerator AfterAttackWaitCoroutine(IBossExecutable bossExecutable)
@@ -752,6 +757,7 @@ public class BossAI : Singleton<BossAI>
         var waitTime =
             bossExecutable.AfterWaitTimesRandom[UnityEngine.Random.Range(0, bossExecutable.AfterWaitTimesRandom.Length)];
         yield return new WaitForSeconds(waitTime);
+        _afterAttackWaitCoroutine = null;
         _bossBehaviorState.Stunned = false;
 
         _bossBehaviorState.EnemyAttackMode = EnemyAttackMode.None;

@@ -110,6 +110,68 @@ namespace Tests
 			}
 		}
 
+		/// <summary>
+		/// Loads the boss level, sets the boss up while it sleeps, ends the intro, stuns the boss in the wait after its first
+		/// action if asked, walks the hero to it and names the actions ended in the next seconds.
+		/// </summary>
+		private static List<string> Wake(Session game, System.Action<BossAI> setUp, bool stun = false)
+		{
+			List<string> ends = new List<string>();
+			System.Action<BossActionArgs> record = a => ends.Add(a.BossExecutable.GetType().Name);
+			BossAI.OnActionEnd += record;
+			try
+			{
+				game.Do("load level_15");
+				setUp(BossAI.Instance);
+				Intro(game);
+				game.Do("click DialogueNextButton", "click DialogueNextButton", "click DialogueNextButton");
+				for (int i = 0; i < 200 && ends.Count == 0; i++) game.Do("wait 0.02");
+				if (stun) BossAI.Instance.Stun();
+				game.Do("axis Horizontal 1 1.5", "wait 5");
+				return ends;
+			}
+			finally
+			{
+				BossAI.OnActionEnd -= record;
+			}
+		}
+
+		[Fact]
+		public void AStunInTheWaitAfterAnActionDoesNotStallTheBoss()
+		{
+			using (Session game = new Session())
+				Assert.Equal(new[] { "BossSpawn", "BossAttack" }, Wake(game, boss => { }, true).Take(2));
+		}
+
+		[Fact]
+		public void AMeleeAttackWithNoTargetNeedsNoAttackTrigger()
+		{
+			using (Session game = new Session())
+			{
+				List<string> ends = Wake(game, boss =>
+				{
+					object melee = ((BossAttack[])typeof(BossAI).GetField("_bossAttacks", System.Reflection.BindingFlags.Instance
+						| System.Reflection.BindingFlags.NonPublic).GetValue(boss))[0];
+					Example.Build.Set(melee, "_attackTrigger", null);
+					Example.Build.Set(melee, "_attackNoTarget", true);
+				});
+				Assert.Equal(new[] { "BossSpawn", "BossAttack" }, ends.Take(2));
+			}
+		}
+
+		[Fact]
+		public void TheBossDiesWithNoFlashObject()
+		{
+			using (Session game = new Session())
+			{
+				Wake(game, boss => Example.Build.Set(boss, "_flashObject", null));
+				GameObject.Find("Player").GetComponent<DealDamage>().Attack(BossAI.Instance.gameObject, 100, 0f, 0f);
+				Assert.True(BossAI.Instance.IsZeroHealth);
+				game.Do("wait 3");
+				Assert.Equal(8.5f, DoorHeight(), 2);
+			}
+		}
+
 		/// <summary>Walks the hero left until the comic opens, then taps through it, noting each phrase once typed out.</summary>
 		private static List<string> ReadComic(Session game, string name)
 		{
