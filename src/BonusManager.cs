@@ -38,12 +38,12 @@ public class BonusManager : MonoBehaviour
 		if (Random.value <= SkillsManager.Instance.Skills[Skills.Bonus].Values[SkillsManager.Instance.Skills[Skills.Bonus].CurrentLevel] / 100f)
 		{
 			// About a third of drops are heal potions, which are instantiated rather than pooled.
-			// The rest are throwing pickups taken from the pool.
+			// The rest are throwing pickups taken from the pool, if one is named.
 			if (Random.value <= 0.33f)
 			{
 				Instantiate(HealPotionPrefab, enemyDeathActionArgs.Position, Quaternion.identity);
 			}
-			else
+			else if (_throwingPool != null)
 			{
 				_throwingPool.FastSpawn(enemyDeathActionArgs.Position);
 			}

@@ -398,7 +398,7 @@ public class EnemyAI : MonoBehaviour
     {
         yield return new WaitForSeconds(_spawner.SpawnAfterWaitTime);
         
-        _enemyBehaviorState.CanMoveToPoints = true;
+        _enemyBehaviorState.CanMoveToPoints = moveToPointsScript != null;
         
         if (moveToPointsScript)
         {
@@ -501,7 +501,10 @@ public class EnemyAI : MonoBehaviour
     {
         SoundController.Instance.PlayKill();
         
-        _flashObject.SetActive(true);
+        if (_flashObject != null)
+        {
+            _flashObject.SetActive(true);
+        }
        
         StopAllCoroutines();
         

@@ -229,6 +229,52 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job29_AnEnemyWithoutAFlashObjectStillDiesAndCounts()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				Example.Build.Set(Enemy.GetComponent<EnemyAI>(), "_flashObject", null);
+				Enemy.GetComponent<Health>().TakeImpactDamage(30);
+				Assert.Contains("KillsText: 1/4", game.Do("wait 1.5", "texts"));
+				Assert.Null(Enemy);
+			}
+		}
+
+		[Fact]
+		public void Job29_WithNoThrowingPoolNamedEnemiesStillDieWhereTheirLootWouldBeAThrowingPickup()
+		{
+			using (Session game = new Session("BonusSkillLevel", "5"))
+			{
+				game.Do(Start);
+				BonusManager bonus = UnityEngine.Host.FindAll<BonusManager>().Single();
+				Example.Build.Set(bonus, "_throwingPoolName", AvailablePools.None);
+				Example.Build.Set(bonus, "_throwingPool", null);
+				foreach (Health enemy in UnityEngine.Host.FindAll<EnemyAI>().Select(e => e.GetComponent<Health>()).ToList())
+					enemy.TakeImpactDamage(30);
+				Assert.Contains("KillsText: 4/4", game.Do("wait 1.5", "texts"));
+				Assert.Empty(UnityEngine.Host.FindAll<EnemyAI>());
+			}
+		}
+
+		[Fact]
+		public void Job29_AnEnemyWithASpawnerButNoPatrolRunsOnAfterItsSpawn()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				GameObject go = Example.Build.Obj("Caster", null, new Vector3(-6f, 1f, 0f), false);
+				Example.LevelScene.EnemyBody(go, Vector3.one, Vector3.one, Vector3.one, "cast");
+				Spawner spawner = Example.Build.Add<Spawner>(go, "_poolName", AvailablePools.YellowSparkParticlePool, "_spawnAfterWaitTime", 0.2f);
+				Example.Build.Add<EnemyAI>(go, "_spawner", spawner);
+				go.SetActive(true);
+				game.Do("wait 0.1");
+				go.SendMessage("OnTriggerEnter", Hero.GetComponent<Collider>());
+				Assert.DoesNotContain("Exception", game.Do("wait 1"));
+			}
+		}
+
+		[Fact]
 		public void Job30_LandingOnTheEnemysHeadBouncesTheHeroAndHurtsTheEnemy()
 		{
 			int bounces = 0;
