@@ -16,10 +16,17 @@ public class BossDoor : MonoBehaviour
         _moveToPoints = GetComponent<MoveToPoints>();
     }
 
+    private void OnEnable()
+    {
+        // Start subscribes the first time; a door enabled again after OnDisable subscribes here.
+        if (_bossHealth != null)
+        {
+            _bossHealth.OnZeroHealth += OnZeroHealth;
+        }
+    }
+
     private void OnDisable()
     {
-        // Unsubscribed in OnDisable but subscribed only in Start, so re-enabling the door does not
-        // re-register the handler.
         _bossHealth.OnZeroHealth -= OnZeroHealth;
     }
 

@@ -123,7 +123,7 @@ public class Comics : MonoBehaviour
 
 			PhrazeControllers[currentPhaze].gameObject.SetActive(false);
 
-			StartCoroutine(HideMe());
+			hide = StartCoroutine(HideMe());
 
 			isTapping = false;
 

@@ -120,7 +120,7 @@ public class ComicsController : MonoBehaviour
                 Phrazes[currentPhaze].SetActive(false);
 				currentPhaze++;
 				Phrazes[currentPhaze].SetActive(true);
-                Time.timeScale = 0.01f;
+                Time.timeScale = 0;
 			}
 			else
             {
