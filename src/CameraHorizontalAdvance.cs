@@ -94,14 +94,12 @@ public class CameraHorizontalAdvance : Singleton<CameraHorizontalAdvance>
                 Singleton<CameraController>.Instance.RightCameraEdge.position.x),
             _targetPosition.y, _targetPosition.z);
         
-        transform.position = Vector3.SmoothDamp(transform.position, _targetPosition, ref _velocity, SmoothTime);
-        
         if (_newZPosition != 0f)
         {
-            Vector3 offsetPosition = new Vector3(transform.position.x, transform.position.y, _newZPosition);
-            // A second SmoothDamp on the same _velocity, so the z easing and the x/y easing share
-            // speed within the frame.
-            transform.position = Vector3.SmoothDamp(transform.position, offsetPosition, ref _velocity, SmoothTime);
+            // The zone's z replaces the target's, so one SmoothDamp on _velocity eases all three axes.
+            _targetPosition.z = _newZPosition;
         }
+
+        transform.position = Vector3.SmoothDamp(transform.position, _targetPosition, ref _velocity, SmoothTime);
     }
 }

@@ -84,6 +84,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job23_InACameraOffsetZoneTheLookAheadEasesToTheZonesDepth()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				GameObject zone = Example.Build.Obj("OffsetZone", null, Hero.transform.position);
+				Example.Build.Box(zone, new Vector3(4f, 4f, 4f), true);
+				Example.Build.Add<ChangeCameraOffset>(zone, "_offsetDiff", 5f);
+				game.Do("wait 6");
+				Assert.Equal(-8f, GameObject.Find("CameraAdvance").transform.position.z, 1);
+			}
+		}
+
+		[Fact]
 		public void Job24_TheHeroJumpsJumpsOnceMoreInTheAirAndLands()
 		{
 			using (Session game = new Session())
