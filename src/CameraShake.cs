@@ -117,8 +117,8 @@ public class CameraShake : MonoBehaviour
 
         while (_currentShakeDuration > 0f)
         {
-            // Casting to Vector2 drops z, so the shake moves x and y only and sets local z to 0.
-            transform.localPosition = (Vector2)originalPos + Random.insideUnitCircle * shakeAmount;
+            // The offset has no z, so the shake moves x and y only and keeps the rest depth.
+            transform.localPosition = originalPos + (Vector3)(Random.insideUnitCircle * shakeAmount);
 
             // A new random offset every _shakeDelay seconds, not every frame.
             yield return delay;

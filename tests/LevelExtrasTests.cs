@@ -397,6 +397,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACrackingBridgeShakesTheCameraWithoutMovingItInDepth()
+		{
+			using (Session game = Level())
+			{
+				Transform shaker = Example.Build.Obj("Shaker", null, new Vector3(0f, 6f, -13f)).transform;
+				Example.Build.Add<CameraShake>(shaker.gameObject);
+				Put(152f);
+				bool shook = false;
+				for (int i = 0; i < 75; i++)
+				{
+					game.Do("wait 0.02");
+					Assert.Equal(-13f, shaker.localPosition.z);
+					shook |= shaker.localPosition.x != 0f;
+				}
+				Assert.True(shook);
+			}
+		}
+
+		[Fact]
 		public void TheRopeHoldsTheHeroUntilItJumpsOffAndOneWayPlatformsLetItUpAndDropItThrough()
 		{
 			using (Session game = Level())
