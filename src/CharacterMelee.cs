@@ -119,6 +119,7 @@ public class CharacterMelee : Singleton<CharacterMelee>
         // frame end, so both exist briefly.
         RemoveEquippedWeapon();
         InitEquippedWeapon();
+        InitDamage();
     }
 
     private void RemoveEquippedWeapon()

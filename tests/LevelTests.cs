@@ -188,6 +188,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job27_EquippingAnotherWeaponInPlayChangesTheHitDamage()
+		{
+			using (Session game = new Session("MeleeSkillLevel", "1"))
+			{
+				game.Do(Start);
+				Transform holder = Example.Build.Obj("Holder").transform;
+				GameObject[] models = { Example.Build.Prefab("Model") };
+				Example.Build.Add<SetWeapon>(holder.gameObject, "AxeParent", holder, "SwordParent", holder, "Axes", models, "Swords", models);
+				WeaponManager.Instance.EquipWeapon(WeaponTypes.Sword, 0);
+				Assert.Equal(14, CharacterMelee.Instance.Damage);
+				game.Do(ToEnemy);
+				game.Do("press K", "wait 0.5");
+				Assert.Equal(16, EnemyHealth);
+			}
+		}
+
+		[Fact]
 		public void Job28_LThrowsTheEquippedWeaponWithSkillDamageUntilNoneAreLeftAndAPickupRefills()
 		{
 			using (Session game = new Session("RangedSkillLevel", "2"))
