@@ -32,6 +32,8 @@ public class PlayerInput : Singleton<PlayerInput>
 
     private bool _ignoreNextHorizontalInputPointerUp;
 
+    private int _keyboardHorizontalInput;
+
     private bool _disabled;
 
     public float HorizontalInput { get; private set; }
@@ -291,9 +293,19 @@ public class PlayerInput : Singleton<PlayerInput>
             }
         }
 
-        // This runs every unblocked frame, so it overwrites the button-set axis and changes the
-        // hold count each frame.
-        SetHorizontalInput((int)Input.GetAxisRaw("Horizontal"));
+        // The keyboard axis is handed on only when it changes, so an idle or held key neither
+        // overwrites a button-set axis nor moves the hold count; a turn releases the old key first.
+        int keyboardHorizontalInput = (int)Input.GetAxisRaw("Horizontal");
+
+        if (keyboardHorizontalInput != _keyboardHorizontalInput)
+        {
+            if (_keyboardHorizontalInput != 0 && keyboardHorizontalInput != 0)
+                SetHorizontalInput(0);
+
+            _keyboardHorizontalInput = keyboardHorizontalInput;
+
+            SetHorizontalInput(keyboardHorizontalInput);
+        }
     }
     #region SetMobileDataFromUI
     public void SetRange()

@@ -98,6 +98,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job23_AnOnScreenHoldRunsTheHeroAndOverlappingHoldsReleaseOneAtATime()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				PlayerInput input = PlayerInput.Instance;
+				input.SetHorizontalInput(1);
+				game.Do("wait 1");
+				Assert.True(Hero.transform.position.x > 5f, "ran to " + Hero.transform.position.x);
+				input.SetHorizontalInput(-1);
+				input.SetHorizontalInput(0);
+				game.Do("wait 0.1");
+				Assert.Equal(-1, input.HorizontalInput);
+				input.SetHorizontalInput(0);
+				Assert.Equal(0, input.HorizontalInput);
+			}
+		}
+
+		[Fact]
 		public void Job24_TheHeroJumpsJumpsOnceMoreInTheAirAndLands()
 		{
 			using (Session game = new Session())
