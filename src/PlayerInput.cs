@@ -238,7 +238,8 @@ public class PlayerInput : Singleton<PlayerInput>
                 j = false;
             }
 
-            if (Input.GetMouseButtonDown(0))
+            // A tap on an on-screen button is that button's, not a melee or grab click.
+            if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
             {
                 if (canPickup)
                 {
