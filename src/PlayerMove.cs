@@ -96,6 +96,7 @@ public class PlayerMove : Singleton<PlayerMove>
     private int _airJumpCount;
     [SerializeField] private PlayerIceSliding _iceSliding;
     private Coroutine _stickToMovingPlatformCoroutine;
+    private Coroutine _stunningCoroutine;
     private int _distanceToTargetHash;
     private int _groundedHash;
     private int _yVelocityHash;
@@ -296,7 +297,7 @@ public class PlayerMove : Singleton<PlayerMove>
             currentInput = _iceSliding.SlideDirection.x;
         }
 
-        characterMotor.ManageSpeed(curDecel, maxSpeed + movingObjSpeed.sqrMagnitude, true, currentInput,
+        characterMotor.ManageSpeed(curDecel, maxSpeed + movingObjSpeed.magnitude, true, currentInput,
             CharacterBehaviorState.Instance.Grounded);
 
         float distanceToTarget = CharacterBehaviorState.Instance.CinematicCameraMovement
@@ -462,7 +463,8 @@ public class PlayerMove : Singleton<PlayerMove>
     {
         yield return new WaitForSeconds(0.5f);
         _stickToMovingPlatformCoroutine = null;
-        CharacterBehaviorState.Instance.StickedToMovingPlatform = true;
+        // Sticks only if the player is still on a moving platform after the wait.
+        CharacterBehaviorState.Instance.StickedToMovingPlatform = CharacterBehaviorState.Instance.OnMovingPlatform;
     }
 
     private void StickToMovingPlatform(RaycastHit hit)
@@ -504,6 +506,9 @@ public class PlayerMove : Singleton<PlayerMove>
         {
             if (Rigidbody.velocity.y < 1)
             {
+                // Closes the landing window, so a landing is handled once and not on every frame of it.
+                groundedCount = 0.25f;
+
                 if (OnPlayerLanded != null)
                 {
                     OnPlayerLanded();
@@ -558,7 +563,13 @@ public class PlayerMove : Singleton<PlayerMove>
             OnPlayerStunned(new StunArgs(time));
         }
 
-        StartCoroutine(Stunning(time));
+        // A new stun replaces a running one, so the earlier wait cannot end the new stun early.
+        if (_stunningCoroutine != null)
+        {
+            StopCoroutine(_stunningCoroutine);
+        }
+
+        _stunningCoroutine = StartCoroutine(Stunning(time));
     }
 
     private IEnumerator Stunning(float time)

@@ -146,6 +146,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job24_EachLandingIsReportedOnce()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				int landings = 0;
+				PlayerMove.PlayerMoveAction landed = () => landings++;
+				PlayerMove.OnPlayerLanded += landed;
+				try { game.Do("press Space", "wait 4", "press Space", "wait 4"); }
+				finally { PlayerMove.OnPlayerLanded -= landed; }
+				Assert.Equal(2, landings);
+			}
+		}
+
+		[Fact]
 		public void Job25_CoinsAreCountedSavedAtTheFinishAndPreCountedOnAReplay()
 		{
 			using (Session game = new Session())
