@@ -93,8 +93,9 @@ public class SoundController : Singleton<SoundController>
         {
             if (M_Jump.Length > 0)
             {
-                // jumpNumber is shared by both sets; if the hero changes to one with fewer jump
-                // clips, the index can be past the end of that array.
+                // jumpNumber is shared by both sets, so it is first wrapped into this set's range
+                // for a hero changed to one with fewer jump clips.
+                jumpNumber %= M_Jump.Length;
                 audioSource.PlayOneShot(M_Jump[jumpNumber]);
                 jumpNumber += 1;
                 if (jumpNumber == M_Jump.Length)
@@ -107,6 +108,7 @@ public class SoundController : Singleton<SoundController>
         {
             if (W_Jump.Length > 0)
             {
+                jumpNumber %= W_Jump.Length;
                 audioSource.PlayOneShot(W_Jump[jumpNumber]);
                 jumpNumber += 1;
                 if (jumpNumber == W_Jump.Length)
