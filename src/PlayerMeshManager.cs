@@ -62,8 +62,8 @@ public class PlayerMeshManager : Singleton<PlayerMeshManager>
 
     private void Start()
     {
-        // Reset to 1 on every start, so the index saved in PlayerPrefs is never read back here.
-        _selectedPlayerMeshIndex = 1;
+        // The index saved by the last change, or 1 before any change.
+        _selectedPlayerMeshIndex = PlayerPrefs.GetInt(SelectedPlayerMeshIndexPlayerPrefsKey, 1);
 
         InstantiatePlayerMesh();
     }
@@ -87,7 +87,7 @@ public class PlayerMeshManager : Singleton<PlayerMeshManager>
         }
 
 
-        // The key is written but never read in this class.
+        // Read back in Start, so the choice is loaded again on the next start.
         PlayerPrefs.SetInt(SelectedPlayerMeshIndexPlayerPrefsKey, _selectedPlayerMeshIndex);
 
         InstantiatePlayerMesh();

@@ -102,6 +102,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheChosenHeroIsLoadedAgainOnTheNextStartAndInTheLevel()
+		{
+			using (Session game = new Session())
+			{
+				game.Do("load main_menu", "click NextHeroButton");
+				Assert.Contains("HeroNameText: Astrid", game.Do("load main_menu", "texts"));
+				Assert.NotNull(GameObject.Find("CharacterMesh2(Clone)"));
+				game.Do("load level_1");
+				Assert.NotNull(GameObject.Find("CharacterMesh2(Clone)"));
+			}
+		}
+
+		[Fact]
 		public void StoreTradesPayThroughThePurchasePopupOrAtOnce()
 		{
 			using (Session game = new Session())
