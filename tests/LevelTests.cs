@@ -84,6 +84,39 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job23_InACameraOffsetZoneTheLookAheadEasesToTheZonesDepth()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				GameObject zone = Example.Build.Obj("OffsetZone", null, Hero.transform.position);
+				Example.Build.Box(zone, new Vector3(4f, 4f, 4f), true);
+				Example.Build.Add<ChangeCameraOffset>(zone, "_offsetDiff", 5f);
+				game.Do("wait 6");
+				Assert.Equal(-8f, GameObject.Find("CameraAdvance").transform.position.z, 1);
+			}
+		}
+
+		[Fact]
+		public void Job23_AnOnScreenHoldRunsTheHeroAndOverlappingHoldsReleaseOneAtATime()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				PlayerInput input = PlayerInput.Instance;
+				input.SetHorizontalInput(1);
+				game.Do("wait 1");
+				Assert.True(Hero.transform.position.x > 5f, "ran to " + Hero.transform.position.x);
+				input.SetHorizontalInput(-1);
+				input.SetHorizontalInput(0);
+				game.Do("wait 0.1");
+				Assert.Equal(-1, input.HorizontalInput);
+				input.SetHorizontalInput(0);
+				Assert.Equal(0, input.HorizontalInput);
+			}
+		}
+
+		[Fact]
 		public void Job24_TheHeroJumpsJumpsOnceMoreInTheAirAndLands()
 		{
 			using (Session game = new Session())
@@ -109,6 +142,21 @@ namespace Tests
 				Assert.True(CharacterBehaviorState.Instance.Grounded && !CharacterBehaviorState.Instance.Jumping);
 				game.Do("press Space", "wait 0.3");
 				Assert.True(Hero.transform.position.y > 3f);
+			}
+		}
+
+		[Fact]
+		public void Job24_EachLandingIsReportedOnce()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				int landings = 0;
+				PlayerMove.PlayerMoveAction landed = () => landings++;
+				PlayerMove.OnPlayerLanded += landed;
+				try { game.Do("press Space", "wait 4", "press Space", "wait 4"); }
+				finally { PlayerMove.OnPlayerLanded -= landed; }
+				Assert.Equal(2, landings);
 			}
 		}
 
@@ -170,6 +218,23 @@ namespace Tests
 				Assert.Equal(6, EnemyHealth);
 				game.Do("click AttackButton", "wait 0.5");
 				Assert.True(EnemyHealth <= 0);
+			}
+		}
+
+		[Fact]
+		public void Job27_EquippingAnotherWeaponInPlayChangesTheHitDamage()
+		{
+			using (Session game = new Session("MeleeSkillLevel", "1"))
+			{
+				game.Do(Start);
+				Transform holder = Example.Build.Obj("Holder").transform;
+				GameObject[] models = { Example.Build.Prefab("Model") };
+				Example.Build.Add<SetWeapon>(holder.gameObject, "AxeParent", holder, "SwordParent", holder, "Axes", models, "Swords", models);
+				WeaponManager.Instance.EquipWeapon(WeaponTypes.Sword, 0);
+				Assert.Equal(14, CharacterMelee.Instance.Damage);
+				game.Do(ToEnemy);
+				game.Do("press K", "wait 0.5");
+				Assert.Equal(16, EnemyHealth);
 			}
 		}
 
