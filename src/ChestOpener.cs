@@ -9,21 +9,25 @@ public class ChestOpener : MonoBehaviour {
     }
 
     private void OnTriggerEnter() {
-        _inChestOpenAllowedZoneCoroutine = StartCoroutine(InChestOpenAllowedZone());
-    }
-
-    /// <summary>
-    /// A null handle means no zone coroutine is tracked, so there is nothing to stop.
-    /// </summary>
-    public void OnTriggerExit(Collider other) {
-        if (_inChestOpenAllowedZoneCoroutine != null) {
-            StopCoroutine(_inChestOpenAllowedZoneCoroutine);
+        if (_inChestOpenAllowedZoneCoroutine == null) {
+            _inChestOpenAllowedZoneCoroutine = StartCoroutine(InChestOpenAllowedZone());
         }
     }
 
     /// <summary>
-    /// Polls once per frame while the player stays in the trigger zone. Clearing the handle after a
-    /// grab does not stop the loop, so later grabs still open things.
+    /// A null handle means no zone coroutine is tracked, so there is nothing to stop. Leaving another
+    /// trigger while the grab box still holds a chest keeps the loop.
+    /// </summary>
+    public void OnTriggerExit(Collider other) {
+        if (_inChestOpenAllowedZoneCoroutine != null && (_grabBox.Chest == null || _grabBox.Chest == other.gameObject)) {
+            StopCoroutine(_inChestOpenAllowedZoneCoroutine);
+            _inChestOpenAllowedZoneCoroutine = null;
+        }
+    }
+
+    /// <summary>
+    /// Polls once per frame while the player stays in the trigger zone. It keeps running after a
+    /// grab, so a later grab in the zone (e.g. once a key is got) still opens things.
     /// </summary>
     private System.Collections.IEnumerator InChestOpenAllowedZone() {
         while (true) {
@@ -42,8 +46,6 @@ public class ChestOpener : MonoBehaviour {
                 else if (_grabBox.Chest.GetComponent<RuneObelisk>() != null) {
                     _grabBox.Chest.GetComponent<RuneObelisk>().Open();
                 }
-
-                _inChestOpenAllowedZoneCoroutine = null;
             }
         }
     }

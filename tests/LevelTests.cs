@@ -157,6 +157,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job26_TheGrabLoopStopsOnLeavingTheChestAndRunsOnlyOnce()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				System.Collections.IList loops = (System.Collections.IList)typeof(MonoBehaviour)
+					.GetField("coroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Hero.GetComponent<ChestOpener>());
+				game.Do("axis Horizontal 1 2");
+				Assert.Single(loops);
+				game.Do("press K", "wait 1", "axis Horizontal -1 1");
+				Assert.Empty(loops);
+				game.Do("axis Horizontal 1 1.5", "press K", "wait 1");
+				Assert.Single(loops);
+			}
+		}
+
+		[Fact]
 		public void Job27_KAndTheAttackButtonSwingTheComboAndEachHitDealsWeaponPlusSkillDamage()
 		{
 			using (Session game = new Session("MeleeSkillLevel", "1"))
