@@ -17,6 +17,7 @@ public class RuneObelisk : MonoBehaviour
     [SerializeField] private GameObject NoticeRuneAdded;
     [SerializeField] private int NumberOfRune;
     public bool isAvailable;
+    private static RuneObelisk adRequester;
 
     private void OnEnable()
     {
@@ -75,7 +76,10 @@ public class RuneObelisk : MonoBehaviour
     public void WatchAds()
     {
          if (Singleton<UnityAdsManager>.Instance.IsAdReady())
+         {
+            adRequester = this;
             Singleton<UnityAdsManager>.Instance.ShowRuneObeliskAd(); 
+         }
     }
 
     public void Open()
@@ -85,6 +89,8 @@ public class RuneObelisk : MonoBehaviour
 
     private void OnRuneObeliskAdShown()
     {
+        if (adRequester != this)
+            return;
         Singleton<Inventory>.Instance.RuneAddN(NumberOfRune);
         NoticeRuneAdded.SetActive(true);
         WatchDialog.SetActive(false);

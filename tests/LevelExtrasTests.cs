@@ -224,6 +224,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job36_AnAdPaysOnlyTheObeliskItWasWatchedAt()
+		{
+			using (Session game = Level())
+			{
+				GameObject obelisk = GameObject.Find("RuneObeliskAd");
+				GameObject other = UnityEngine.Object.Instantiate(obelisk, obelisk.transform.parent);
+				other.transform.position = new Vector3(60f, 1.5f, 0f);
+				Put(122f);
+				game.Do("axis Horizontal 1 0.2", "press K", "click WatchAdButton", "wait 0.5");
+				Assert.Equal(13, PlayerPrefs.GetInt("Runes"));
+				Assert.True(other.GetComponent<RuneObelisk>().isAvailable);
+			}
+		}
+
+		[Fact]
 		public void Job40_SoundsAndEffectsFollowTheEvents()
 		{
 			using (Session game = new Session(Seen))
