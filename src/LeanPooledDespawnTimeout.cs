@@ -28,6 +28,12 @@ public class LeanPooledDespawnTimeout : MonoBehaviour
 		StartTimeout();
 	}
 
+	// Deactivation (a despawn by other code) stops the timer, so its handle goes too.
+	private void OnDisable()
+	{
+		_timeoutCoroutine = null;
+	}
+
 	private void StartTimeout()
 	{
 		// Skips starting a second timer if one is already running, so Start and OnSpawn on the

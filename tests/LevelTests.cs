@@ -297,6 +297,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job39_ACloneDespawnedEarlyTimesOutAgainWhenSpawnedAgain()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				game.Do(ToEnemy);
+				game.Do("press L", "wait 0.5");
+				Assert.Empty(UnityEngine.Host.FindAll<RangedAxe>());
+				game.Do("axis Horizontal -1 0.1", "press L", "wait 2.5");
+				Assert.Empty(UnityEngine.Host.FindAll<RangedAxe>());
+			}
+		}
+
+		[Fact]
 		public void TheHealthSkillLevelSetsTheHerosHearts()
 		{
 			using (Session game = new Session("HealthSkillLevel", "2"))
