@@ -52,6 +52,8 @@ public class CrackedPlatform : MonoBehaviour
     private void OnCollisionEnter()
     {
         // Any collision starts counting, not only the player's.
+        if (_standingCoroutine != null)
+            StopCoroutine(_standingCoroutine);
         _standingCoroutine = StartCoroutine(Standing());
     }
 
@@ -82,9 +84,11 @@ public class CrackedPlatform : MonoBehaviour
     {
         yield return StartCoroutine(LoweringParts());
         
-        // Every entry must name a pool, since entries set to None stay null here.
+        // Entries set to None stay null here and spawn nothing.
         foreach (var particlesPool in _particlesPools)
         {
+            if (particlesPool == null)
+                continue;
             GameObject particles = particlesPool.FastSpawn(transform.position, Quaternion.identity);
             particlesPool.FastDespawn(particles, 1f);
         }

@@ -41,6 +41,10 @@ public class IcicleSpawner : MonoBehaviour
 
 	private void OnTriggerEnter()
 	{
+		if (_spawningCoroutine != null)
+		{
+			StopCoroutine(_spawningCoroutine);
+		}
 		_spawningCoroutine = StartCoroutine(Spawning());
 	}
 

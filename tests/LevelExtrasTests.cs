@@ -412,6 +412,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACrackedPlatformLeftByTwoContactsHoldsAndOneWithoutParticlesStillCracks()
+		{
+			using (Session game = Level())
+			{
+				Transform crate = GameObject.Find("Crate").transform;
+				crate.position = new Vector3(151f, 0.5f, 0f);
+				Put(153f);
+				game.Do("wait 0.3");
+				crate.position = new Vector3(145f, 0.5f, 0f);
+				Put(147f);
+				game.Do("wait 2");
+				Assert.True(Active("CrackedPlatform"));
+
+				GameObject plank = Example.LevelScene.Solid("Plank", null, new Vector3(152f, 3f, 0f), new Vector3(4f, 0.5f, 4f), Example.LevelScene.GroundLayer);
+				Example.Build.Add<CrackedPlatform>(plank, "_parts", new Transform[0], "_standingTimeMax", 0.2f, "_particlesPoolsName", new[] { AvailablePools.None });
+				Put(152f, 4.5f);
+				game.Do("wait 1");
+				Assert.False(plank.activeSelf);
+			}
+		}
+
+		[Fact]
 		public void TheRopeHoldsTheHeroUntilItJumpsOffAndOneWayPlatformsLetItUpAndDropItThrough()
 		{
 			using (Session game = Level())
@@ -429,6 +451,23 @@ namespace Tests
 				Assert.Equal(4.25f, Hero.transform.position.y, 1);
 				game.Do("mouse 500 500 down", "mouse 500 100 drag", "mouse 500 100 up", "wait 1");
 				Assert.Equal(1f, Hero.transform.position.y, 1);
+			}
+		}
+
+		[Fact]
+		public void IciclesStopOnceTheHeroIsOutAlsoAfterASecondEntry()
+		{
+			using (Session game = Level())
+			{
+				IcicleSpawner spawner = GameObject.Find("IcicleSpawner").GetComponent<IcicleSpawner>();
+				Put(84f);
+				game.Do("wait 0.1");
+				spawner.gameObject.SendMessage("OnTriggerEnter", Hero.GetComponent<Collider>());
+				Put(79.5f);
+				int spawned = 0;
+				spawner.OnSpawned += () => spawned++;
+				game.Do("wait 5");
+				Assert.Equal(0, spawned);
 			}
 		}
 
