@@ -155,8 +155,8 @@ public class LevelManager : Singleton<LevelManager>
         }
         else
         {
-            // Each call without energy adds another subscription; the handler removes only one per
-            // refill.
+            // Removed first, so repeated calls without energy keep a single subscription.
+            EnergyManager.OnEnergyRefilled -= OnEnergyRefilledRestart;
             EnergyManager.OnEnergyRefilled += OnEnergyRefilledRestart;
         }
     }

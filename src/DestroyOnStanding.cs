@@ -32,6 +32,10 @@ public class DestroyOnStanding : MonoBehaviour
 
     private void OnCollisionEnter()
     {
+        if (_standingCoroutine != null)
+        {
+            StopCoroutine(_standingCoroutine);
+        }
         _standingCoroutine = StartCoroutine(Standing());
     }
 
@@ -56,6 +60,7 @@ public class DestroyOnStanding : MonoBehaviour
             _particlesPool.FastDespawn(particles, _particlesTime);
         }
 
+        DestroyedOnStanding?.Invoke();
         gameObject.SetActive(false);
     }
 }

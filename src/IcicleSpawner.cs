@@ -35,8 +35,8 @@ public class IcicleSpawner : MonoBehaviour
 		if (_iciclePoolName != AvailablePools.None)
 		{
 			_iciclePool = Singleton<PoolManager>.Instance.Pools[_iciclePoolName.ToString()];
+			_icicleRotation = _iciclePool.Prefab.transform.rotation;
 		}
-		_icicleRotation = _iciclePool.Prefab.transform.rotation;
 	}
 
 	private void OnTriggerEnter()
@@ -81,7 +81,10 @@ public class IcicleSpawner : MonoBehaviour
 			{
 				OnSpawned();
 			}
-			_iciclePool.FastSpawn(transform.position, _icicleRotation);
+			if (_iciclePool != null)
+			{
+				_iciclePool.FastSpawn(transform.position, _icicleRotation);
+			}
 			if (_audioSource != null)
 			{
 				_audioSource.Play();

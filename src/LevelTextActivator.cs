@@ -35,8 +35,9 @@ public class LevelTextActivator : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		// Stops the opposite fade so the two never set alpha on the same frame.
+		// Stops any running fade so no two set alpha on the same frame.
 		if (Hiding != null) StopCoroutine(Hiding);
+		if (Showing != null) StopCoroutine(Showing);
 
 		Showing = StartCoroutine(Show());
 	}
@@ -44,6 +45,7 @@ public class LevelTextActivator : MonoBehaviour
 	private void OnTriggerExit(Collider other)
 	{
 		if (Showing != null) StopCoroutine(Showing);
+		if (Hiding != null) StopCoroutine(Hiding);
 
 		Hiding = StartCoroutine(Hide());
 	}
