@@ -224,6 +224,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job36_AnAdPaysOnlyTheObeliskItWasWatchedAt()
+		{
+			using (Session game = Level())
+			{
+				GameObject obelisk = GameObject.Find("RuneObeliskAd");
+				GameObject other = UnityEngine.Object.Instantiate(obelisk, obelisk.transform.parent);
+				other.transform.position = new Vector3(60f, 1.5f, 0f);
+				Put(122f);
+				game.Do("axis Horizontal 1 0.2", "press K", "click WatchAdButton", "wait 0.5");
+				Assert.Equal(13, PlayerPrefs.GetInt("Runes"));
+				Assert.True(other.GetComponent<RuneObelisk>().isAvailable);
+			}
+		}
+
+		[Fact]
 		public void Job40_SoundsAndEffectsFollowTheEvents()
 		{
 			using (Session game = new Session(Seen))
@@ -416,6 +431,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACrackedPlatformLeftByTwoContactsHoldsAndOneWithoutParticlesStillCracks()
+		{
+			using (Session game = Level())
+			{
+				Transform crate = GameObject.Find("Crate").transform;
+				crate.position = new Vector3(151f, 0.5f, 0f);
+				Put(153f);
+				game.Do("wait 0.3");
+				crate.position = new Vector3(145f, 0.5f, 0f);
+				Put(147f);
+				game.Do("wait 2");
+				Assert.True(Active("CrackedPlatform"));
+
+				GameObject plank = Example.LevelScene.Solid("Plank", null, new Vector3(152f, 3f, 0f), new Vector3(4f, 0.5f, 4f), Example.LevelScene.GroundLayer);
+				Example.Build.Add<CrackedPlatform>(plank, "_parts", new Transform[0], "_standingTimeMax", 0.2f, "_particlesPoolsName", new[] { AvailablePools.None });
+				Put(152f, 4.5f);
+				game.Do("wait 1");
+				Assert.False(plank.activeSelf);
+			}
+		}
+
+		[Fact]
 		public void TheRopeHoldsTheHeroUntilItJumpsOffAndOneWayPlatformsLetItUpAndDropItThrough()
 		{
 			using (Session game = Level())
@@ -433,6 +470,23 @@ namespace Tests
 				Assert.Equal(4.25f, Hero.transform.position.y, 1);
 				game.Do("mouse 500 500 down", "mouse 500 100 drag", "mouse 500 100 up", "wait 1");
 				Assert.Equal(1f, Hero.transform.position.y, 1);
+			}
+		}
+
+		[Fact]
+		public void IciclesStopOnceTheHeroIsOutAlsoAfterASecondEntry()
+		{
+			using (Session game = Level())
+			{
+				IcicleSpawner spawner = GameObject.Find("IcicleSpawner").GetComponent<IcicleSpawner>();
+				Put(84f);
+				game.Do("wait 0.1");
+				spawner.gameObject.SendMessage("OnTriggerEnter", Hero.GetComponent<Collider>());
+				Put(79.5f);
+				int spawned = 0;
+				spawner.OnSpawned += () => spawned++;
+				game.Do("wait 5");
+				Assert.Equal(0, spawned);
 			}
 		}
 

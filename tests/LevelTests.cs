@@ -205,6 +205,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Job26_TheGrabLoopStopsOnLeavingTheChestAndRunsOnlyOnce()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				System.Collections.IList loops = (System.Collections.IList)typeof(MonoBehaviour)
+					.GetField("coroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Hero.GetComponent<ChestOpener>());
+				game.Do("axis Horizontal 1 2");
+				Assert.Single(loops);
+				game.Do("press K", "wait 1", "axis Horizontal -1 1");
+				Assert.Empty(loops);
+				game.Do("axis Horizontal 1 1.5", "press K", "wait 1");
+				Assert.Single(loops);
+			}
+		}
+
+		[Fact]
 		public void Job27_KAndTheAttackButtonSwingTheComboAndEachHitDealsWeaponPlusSkillDamage()
 		{
 			using (Session game = new Session("MeleeSkillLevel", "1"))
@@ -387,6 +404,20 @@ namespace Tests
 				game.Do("axis Horizontal -1 0.1", "press L", "wait 0.2");
 				Assert.Same(axe, UnityEngine.Host.FindAll<RangedAxe>().Single().gameObject);
 				Assert.True(axe.transform.position.x < Hero.transform.position.x, "flies the way the hero now faces");
+			}
+		}
+
+		[Fact]
+		public void Job39_ACloneDespawnedEarlyTimesOutAgainWhenSpawnedAgain()
+		{
+			using (Session game = new Session())
+			{
+				game.Do(Start);
+				game.Do(ToEnemy);
+				game.Do("press L", "wait 0.5");
+				Assert.Empty(UnityEngine.Host.FindAll<RangedAxe>());
+				game.Do("axis Horizontal -1 0.1", "press L", "wait 2.5");
+				Assert.Empty(UnityEngine.Host.FindAll<RangedAxe>());
 			}
 		}
 
