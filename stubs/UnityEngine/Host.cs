@@ -377,6 +377,7 @@ namespace UnityEngine
 					if (pair.Key is Component from) CopyFields(from, pair.Value, map);
 				foreach (Transform t in copy.GetComponentsInChildren<Transform>(true)) t.gameObject.isAsset = false;
 				if (parent != null) copy.transform.SetParent(parent, worldPositionStays);
+				else Host.RefreshHierarchy(copy);
 				place?.Invoke(copy.transform);
 			});
 			return original is GameObject ? copy : map[original];
