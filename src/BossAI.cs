@@ -40,7 +40,7 @@ public class BossAI : Singleton<BossAI>
         get { return _enemyAnimationEvents; }
     }
 
-    public int _movementMotionHash { get; private set; }
+    public int MovementMotionHash { get; private set; }
     public Animator animatorController;
     [SerializeField] private TriggerParent sightTrigger;
     [SerializeField] private TriggerParent _recoilTrigger;
@@ -93,7 +93,7 @@ public class BossAI : Singleton<BossAI>
 
         _bossBehaviorState.Flying = !ignoreY;
 
-        _movementMotionHash = !_bossBehaviorState.Flying ? _movingHash : _flyingHash;
+        MovementMotionHash = !_bossBehaviorState.Flying ? _movingHash : _flyingHash;
 
         characterMotor = GetComponent<CharacterMotor>();
         dealDamage = GetComponent<DealDamage>();
@@ -182,7 +182,7 @@ public class BossAI : Singleton<BossAI>
 
         _isZeroHealth = true;
 
-        animatorController.SetBool(_movementMotionHash, false);
+        animatorController.SetBool(MovementMotionHash, false);
         animatorController.SetBool("Run", false);
         animatorController.SetTrigger("Death");
     }
@@ -234,7 +234,7 @@ public class BossAI : Singleton<BossAI>
             {
                 bossRun.DestinationTarget = PlayerMove.Instance.transform;
             }
-            animatorController.SetBool(_movementMotionHash, true);
+            animatorController.SetBool(MovementMotionHash, true);
             animatorController.SetBool(bossRun.AnimatorKey, true);
             _bossBehaviorState.Running = true;
             if (bossRun.TimedRunTime > 0)
@@ -581,12 +581,12 @@ public class BossAI : Singleton<BossAI>
             characterMotor.MoveTo(sightTrigger.HitObject.transform.position, acceleration, chaseStopDistance, ignoreY);
             if (animatorController)
             {
-                animatorController.SetBool(_movementMotionHash, true);
+                animatorController.SetBool(MovementMotionHash, true);
             }
         }
         else
         {
-            animatorController.SetBool(_movementMotionHash, false);
+            animatorController.SetBool(MovementMotionHash, false);
         }
     }
 
@@ -723,7 +723,7 @@ public class BossAI : Singleton<BossAI>
     {
         if (animatorController)
         {
-            animatorController.SetBool(_movementMotionHash, false);
+            animatorController.SetBool(MovementMotionHash, false);
             animatorController.SetTrigger(_hitAnimationHash);
         }
 
@@ -747,7 +747,7 @@ public class BossAI : Singleton<BossAI>
 
         if (animatorController)
         {
-            animatorController.SetBool(_movementMotionHash, false);
+            animatorController.SetBool(MovementMotionHash, false);
         }
 
         _bossBehaviorState.Stunned = true;

@@ -144,7 +144,7 @@ public class EnemyAI : MonoBehaviour
 
     private bool _ignorePlayer;
     
-    public int _movementMotionHash { get; private set; }
+    public int MovementMotionHash { get; private set; }
 
     public bool IsStunned
     {
@@ -275,7 +275,7 @@ public class EnemyAI : MonoBehaviour
         }
 
         // Ground enemies drive the "Moving" bool and flyers (ignoreY false) drive "Flying".
-        _movementMotionHash = !_enemyBehaviorState.Flyable ? _movingHash : _flyingHash;
+        MovementMotionHash = !_enemyBehaviorState.Flyable ? _movingHash : _flyingHash;
 
         characterMotor = GetComponent<CharacterMotor>();
         
@@ -810,7 +810,7 @@ public class EnemyAI : MonoBehaviour
         {
             if (animatorController)
             {
-                animatorController.SetBool(_movementMotionHash, true);
+                animatorController.SetBool(MovementMotionHash, true);
             }
 
             if (!_enemyBehaviorState.Moving)
@@ -839,7 +839,7 @@ public class EnemyAI : MonoBehaviour
 
             if (animatorController)
             {
-                animatorController.SetBool(_movementMotionHash, true);
+                animatorController.SetBool(MovementMotionHash, true);
             }
 
             if (!_enemyBehaviorState.Moving && !_enemyBehaviorState.Swinging)
@@ -859,7 +859,7 @@ public class EnemyAI : MonoBehaviour
         }
         else if (animatorController && !_enemyBehaviorState.CanMoveToPoints)
         {
-            animatorController.SetBool(_movementMotionHash, false); 
+            animatorController.SetBool(MovementMotionHash, false); 
 
             if (_enemyBehaviorState.Moving)
             {
@@ -885,7 +885,7 @@ public class EnemyAI : MonoBehaviour
                 {
                     _enemyBehaviorState.Moving = false;
 
-                    animatorController.SetBool(_movementMotionHash, false);
+                    animatorController.SetBool(MovementMotionHash, false);
                 }
             }
             else
@@ -896,7 +896,7 @@ public class EnemyAI : MonoBehaviour
 
                 moveToPointsScript.enabled = true;
 
-                animatorController.SetBool(_movementMotionHash, true);
+                animatorController.SetBool(MovementMotionHash, true);
                 
                 if (!_enemyBehaviorState.Moving)
                 {
@@ -1018,10 +1018,10 @@ public class EnemyAI : MonoBehaviour
     {
         if (animatorController)
         {
-            animatorController.SetBool(_movementMotionHash, false);
+            animatorController.SetBool(MovementMotionHash, false);
         }
 
-        animatorController.SetBool(_movementMotionHash, false);
+        animatorController.SetBool(MovementMotionHash, false);
 
         if (_enemyBehaviorState.Moving)
         {
