@@ -154,7 +154,7 @@ public class EnemyAI : MonoBehaviour
         }
     }
 
-    public bool _RotateToTarget
+    public bool RotatesToTarget
     {
         get
         {
