@@ -38,12 +38,12 @@ public class DialogueManager : MonoBehaviour
             // language change is not shown.
             _instantiatedDialogueIntroLines[j] = Instantiate(_dialogueIntroLines[j].DialogueLinePrefab);
 
-            Transform parent = _instantiatedDialogueIntroLines[j].transform;
+            Transform popupTransform = _instantiatedDialogueIntroLines[j].transform;
             // Passing false keeps the prefab's local layout under the HUD instead of its world
             // position.
-            parent.SetParent(Singleton<HUDUIManager>.Instance.transform, false);
+            popupTransform.SetParent(Singleton<HUDUIManager>.Instance.transform, false);
             // As the first sibling, the popup is drawn behind the HUD's other children.
-            parent.SetAsFirstSibling();
+            popupTransform.SetAsFirstSibling();
 
             var uiInfoPopup = _instantiatedDialogueIntroLines[j].GetComponent<UIInfoPopup>();
             uiInfoPopup.CharacterIcon.sprite = _dialogueIntroLines[j].DialogueCharacterIcon;
@@ -57,9 +57,9 @@ public class DialogueManager : MonoBehaviour
         {
             _instantiatedDialogueOutroLines[j] = Instantiate(_dialogueOutroLines[j].DialogueLinePrefab);
 
-            Transform parent = _instantiatedDialogueOutroLines[j].transform;
-            parent.SetParent(Singleton<HUDUIManager>.Instance.transform, false);
-            parent.SetAsFirstSibling();
+            Transform popupTransform = _instantiatedDialogueOutroLines[j].transform;
+            popupTransform.SetParent(Singleton<HUDUIManager>.Instance.transform, false);
+            popupTransform.SetAsFirstSibling();
 
             var uiInfoPopup = _instantiatedDialogueOutroLines[j].GetComponent<UIInfoPopup>();
             uiInfoPopup.CharacterIcon.sprite = _dialogueOutroLines[j].DialogueCharacterIcon;
