@@ -58,10 +58,10 @@ public class RuneObelisk : MonoBehaviour
         isAvailable = false;
         myMeshRender.material = MaterialOff;
         myParticleSystem.Stop();
-        StartCoroutine(i1());
+        StartCoroutine(RemovingCollider());
     }
 
-    IEnumerator i1()
+    IEnumerator RemovingCollider()
     {
         yield return new WaitForSeconds(0.1f);
         myBoxCollider.center = new Vector3(0, 1000, 0);
