@@ -25,7 +25,7 @@ public class Collectible : MonoBehaviour {
     }
 
     private void Collect() {
-        Singleton<Goal>.Instance.GetCoin((gameObject).name);
+        Singleton<Goal>.Instance.GetCoin(gameObject.name);
         if (_particlesPool != null) {
             GameObject particles = _particlesPool.FastSpawn(transform.position, Quaternion.identity, null);
             // The pooled particles return to the pool after _particlesTime seconds, 1 by default.
@@ -48,7 +48,7 @@ public class Collectible : MonoBehaviour {
         yield return null;
         // The key joins the current level id with the object name, so coin names only need to be
         // unique within a level. Waiting a frame in Starting lets Goal set CurrentLevelId first.
-        if (PlayerPrefs.GetInt("Coin" + Singleton<Goal>.Instance.CurrentLevelId + ((Component)this).gameObject.name, 0) == 1)
+        if (PlayerPrefs.GetInt("Coin" + Singleton<Goal>.Instance.CurrentLevelId + gameObject.name, 0) == 1)
         {
             // A coin saved as 1 is hidden without particles or a Goal call, so it is not counted
             // twice.
