@@ -14,7 +14,7 @@ public struct EnemiesKilledCountUpdatedArgs
 public class LevelCompletedActionArgs
 {
     public LevelCompletedActionArgs(int levelNumber, string sceneName, int coinsResult, int coinsResultMultiplied, int coinsGoal,
-        int killResult, float timeGoal, int runesResult, int runesGoal)
+        int killResult, float killGoal, int runesResult, int runesGoal)
     {
         LevelNumber = levelNumber;
 
@@ -25,7 +25,7 @@ public class LevelCompletedActionArgs
         CoinsGoal = coinsGoal;
 
         KillResult = killResult;
-        TimeGoal = timeGoal;
+        KillGoal = killGoal;
 
         RunesResult = runesResult;
         RunesGoal = runesGoal;
@@ -40,7 +40,7 @@ public class LevelCompletedActionArgs
     public int CoinsGoal { get; private set; }
 
     public int KillResult { get; private set; }
-    public float TimeGoal { get; private set; }
+    public float KillGoal { get; private set; }
 
     public int RunesResult { get; private set; }
     public int RunesGoal { get; private set; }
@@ -184,8 +184,7 @@ public class LevelManager : Singleton<LevelManager>
                 ? "main_menu"
                 : Singleton<LevelNames>.Instance.Names[e.CurrentLevelId + 1];
 
-            // Listeners get the kill goal through the TimeGoal slot, so readers of TimeGoal
-            // receive a kill count target.
+            // Listeners get the level's kill count target through KillGoal.
             OnLevelCompleted(new LevelCompletedActionArgs(e.CurrentLevelId + 1, _nextLevelName,
                 Singleton<Inventory>.Instance.CollectedCoinsAmount,
                 Singleton<Inventory>.Instance.CollectedCoinsMultipliedAmount, CoinsAmountGoal,
@@ -231,8 +230,8 @@ public class LevelManager : Singleton<LevelManager>
 
         if (e.KillResult > _kills)
         {
-            // The kill star compares against TimeGoal, which holds the level's kill goal.
-            if (_kills < e.TimeGoal && e.KillResult >= e.TimeGoal && OnLevelStarAchievedFirstTime != null)
+            // The kill star compares against KillGoal, the level's kill goal.
+            if (_kills < e.KillGoal && e.KillResult >= e.KillGoal && OnLevelStarAchievedFirstTime != null)
             {
                 OnLevelStarAchievedFirstTime();
             }

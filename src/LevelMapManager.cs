@@ -275,8 +275,8 @@ public class LevelMapManager : Singleton<LevelMapManager>
                 // Stored results are looked up by level number, one above the loop index.
                 LevelCompletedActionArgs arg = GetLevelCompletedActionArgs(i + 1);
 
-                // Kill results are compared against the value the args hold as TimeGoal.
-                if (arg.KillResult >= arg.TimeGoal)
+                // Kill results are compared against the args' KillGoal.
+                if (arg.KillResult >= arg.KillGoal)
                 {
                     killGoalStarIsAchieved = true;
                 }

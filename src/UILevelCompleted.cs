@@ -97,13 +97,13 @@ public class UILevelCompleted : Singleton<UILevelCompleted>
                                                         Inventory.Instance.CollectedCoinsMultipliedAmount);
         }
 
-        // Despite the field names, the second row compares kills against the time goal, formatted
+        // Despite the field names, the second row compares kills against the kill goal, formatted
         // without decimals.
-        _timeResultGoalText.text = string.Format(_killResultGoalFormat, string.Format("{0:N0}", e.KillResult), e.TimeGoal);
+        _timeResultGoalText.text = string.Format(_killResultGoalFormat, string.Format("{0:N0}", e.KillResult), e.KillGoal);
         _runesResultGoalText.text = string.Format(_resultGoalFormat, e.RunesResult, e.RunesGoal);
 
         _coinsStarIcon.SetActive(e.CoinsResult >= e.CoinsGoal);
-        _timeStarIcon.SetActive(e.KillResult >= e.TimeGoal);
+        _timeStarIcon.SetActive(e.KillResult >= e.KillGoal);
         _runesStarIcon.SetActive(e.RunesResult >= e.RunesGoal);
 
         _titleText.text = _defaultTitleText + " " + e.LevelNumber;
