@@ -405,10 +405,10 @@ public class HUDUIManager : Singleton<HUDUIManager>
     public void TEMPRespawn()
     {
         RespawnRunes();
-        StartCoroutine(TT());
+        StartCoroutine(DiedPopupCloseDelayed());
     }
 
-    private IEnumerator TT()
+    private IEnumerator DiedPopupCloseDelayed()
     {
         yield return new WaitForSeconds(0.5f);
         DiedPopupClose();
