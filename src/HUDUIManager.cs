@@ -390,12 +390,12 @@ public class HUDUIManager : Singleton<HUDUIManager>
         if (Inventory.Instance.CollectedCoinsAmount != 0)
             _coinIconAnimator.SetTrigger(_zoomAnimationKeyId);
 
-        _collectedCoinsText.text = string.Format("{0}/{1}", Inventory.Instance.CollectedCoinsAmount, LevelManager.CoinsAmountGoal);
+        _collectedCoinsText.text = string.Format(_collectedCoinsTextFormat, Inventory.Instance.CollectedCoinsAmount, LevelManager.CoinsAmountGoal);
     }
 
     private void UpdateCollectedRunesText()
     {
-        _collectedRunesText.text = string.Format("{0}/{1}", Inventory.Instance.CollectedRunesAmount, LevelManager.RunesAmountGoal);
+        _collectedRunesText.text = string.Format(_collectedRunesTextFormat, Inventory.Instance.CollectedRunesAmount, LevelManager.RunesAmountGoal);
     }
 
     public void ExitOrRestart()
