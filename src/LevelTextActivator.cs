@@ -14,10 +14,10 @@ public class LevelTextActivator : MonoBehaviour
 	Coroutine Showing, Hiding;
 
 	/// <summary>
-	/// Fade time in seconds; each frame adds deltaTime / t, so 0.2 fades fully in five 40 ms
+	/// Fade time in seconds; each frame adds deltaTime / fadeTime, so 0.2 fades fully in five 40 ms
 	/// frames.
 	/// </summary>
-	private float t = 0.2f;
+	private float fadeTime = 0.2f;
 
 	private void Start()
 	{
@@ -57,13 +57,13 @@ public class LevelTextActivator : MonoBehaviour
 		Portrait.color = new Color(1f, 1f, 1f, 0f);
 		myGO.SetActive(true);
 
-		float t0 = 0f;
-		while (t0 < 1f)
+		float alpha = 0f;
+		while (alpha < 1f)
 		{
-			t0 += Time.deltaTime / t;
-			myText.color = new Color(1f, 1f, 1f, t0);
-			Frame.color = new Color(1f, 1f, 1f, t0);
-			Portrait.color = new Color(1f, 1f, 1f, t0);
+			alpha += Time.deltaTime / fadeTime;
+			myText.color = new Color(1f, 1f, 1f, alpha);
+			Frame.color = new Color(1f, 1f, 1f, alpha);
+			Portrait.color = new Color(1f, 1f, 1f, alpha);
 			yield return null;
 		}
 
@@ -76,14 +76,14 @@ public class LevelTextActivator : MonoBehaviour
 	{
 		// Starts from the current alpha, so an interrupted fade-in fades out from where it
 		// stopped.
-		float t0 = myText.color.a;
+		float alpha = myText.color.a;
 
-		while (t0 > 0f)
+		while (alpha > 0f)
 		{
-			t0 -= Time.deltaTime / t;
-			myText.color = new Color(1f, 1f, 1f, t0);
-			Frame.color = new Color(1f, 1f, 1f, t0);
-			Portrait.color = new Color(1f, 1f, 1f, t0);
+			alpha -= Time.deltaTime / fadeTime;
+			myText.color = new Color(1f, 1f, 1f, alpha);
+			Frame.color = new Color(1f, 1f, 1f, alpha);
+			Portrait.color = new Color(1f, 1f, 1f, alpha);
 			yield return null;
 		}
 
