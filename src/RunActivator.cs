@@ -15,9 +15,9 @@ public class RunActivator : MonoBehaviour
     /// </summary>
     private float timer;
     private bool isActive;
-    IEnumerator Count;
+    IEnumerator countCoroutine;
 
-    IEnumerator ICount()
+    IEnumerator CountTimeInside()
     {
         while (isActive)
         {
@@ -40,9 +40,9 @@ public class RunActivator : MonoBehaviour
         if (other.gameObject.name == "Player")
         {
             // A fresh enumerator is kept so the exact same coroutine can be stopped on exit.
-            Count = ICount();
+            countCoroutine = CountTimeInside();
             isActive = true;
-            StartCoroutine(Count);
+            StartCoroutine(countCoroutine);
         }
     }
 
@@ -53,7 +53,7 @@ public class RunActivator : MonoBehaviour
             if (isActive)
             {
                 isActive = false;
-                StopCoroutine(Count);
+                StopCoroutine(countCoroutine);
             }
         }
     }
