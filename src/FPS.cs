@@ -17,7 +17,7 @@ public class FPS : Singleton<FPS>
         float fps;
         while (true)
         {
-            fps = (float)(1.0f / Time.deltaTime);
+            fps = 1.0f / Time.deltaTime;
             text.text = ((int)fps).ToString();
             yield return new WaitForSecondsRealtime(0.2f);
         }
