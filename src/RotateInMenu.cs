@@ -8,7 +8,7 @@ public class RotateInMenu : MonoBehaviour
     [SerializeField] private Transform Viking;
     [SerializeField] private AudioSource au;
     [SerializeField] private AudioClip[] clips;
-    private int i = 0;
+    private int clipIndex = 0;
 
     private bool isTaping;
 
@@ -30,10 +30,10 @@ public class RotateInMenu : MonoBehaviour
             isTaping = true;
             if (clips.Length > 0)
             {
-                au.PlayOneShot(clips[i]);
-                i++;
-                if (i == clips.Length)
-                    i = 0;
+                au.PlayOneShot(clips[clipIndex]);
+                clipIndex++;
+                if (clipIndex == clips.Length)
+                    clipIndex = 0;
             }
             anim.SetTrigger("FeedbackMenu");
             yield return new WaitForSeconds(1.5f);
