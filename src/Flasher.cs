@@ -11,7 +11,7 @@ public class Flasher : MonoBehaviour
     [SerializeField] private float halfPeriod;
     private float t = 0;
     Coroutine Flashing;
-    private bool to2 = true;
+    private bool rising = true;
 
     private void Start()
     {
@@ -22,7 +22,7 @@ public class Flasher : MonoBehaviour
     {
         while (true)
         {
-            if (to2)
+            if (rising)
             {
                 if (t < halfPeriod)
                 {
@@ -32,7 +32,7 @@ public class Flasher : MonoBehaviour
                 }
                 else
                 {
-                    to2 = false;
+                    rising = false;
                     yield return null;
                 }
             }
@@ -46,7 +46,7 @@ public class Flasher : MonoBehaviour
                 }
                 else
                 {
-                    to2 = true;
+                    rising = true;
                     yield return null;
                 }
             }
