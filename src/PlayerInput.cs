@@ -55,9 +55,9 @@ public class PlayerInput : Singleton<PlayerInput>
     /// <summary>
     /// Set by the UI buttons and used up on the next Update while time runs at normal speed.
     /// </summary>
-    bool m = false;
-    bool r = false;
-    bool j = false;
+    bool _meleeRequested = false;
+    bool _rangedRequested = false;
+    bool _jumpRequested = false;
 
     #endregion
 
@@ -213,7 +213,7 @@ public class PlayerInput : Singleton<PlayerInput>
         if (Time.timeScale == 1)
         { 
             // With canPickup set, the melee input grabs instead of attacking.
-            if (m)
+            if (_meleeRequested)
             {
                 if (canPickup)
                 {
@@ -223,19 +223,19 @@ public class PlayerInput : Singleton<PlayerInput>
                 {
                     SetMeleeAttackButtonDown();
                 }
-                m = false;
+                _meleeRequested = false;
             }
 
-            if (r)
+            if (_rangedRequested)
             {
                 SetRangedAttackButtonDown();
-                r = false;
+                _rangedRequested = false;
             }
 
-            if (j)
+            if (_jumpRequested)
             {
                 SetJumpButtonDown();
-                j = false;
+                _jumpRequested = false;
             }
 
             // A tap on an on-screen button is that button's, not a melee or grab click.
@@ -311,17 +311,17 @@ public class PlayerInput : Singleton<PlayerInput>
     #region SetMobileDataFromUI
     public void SetRange()
     {
-        r = true;
+        _rangedRequested = true;
     }
 
     public void SetMelee()
     {
-        m = true;
+        _meleeRequested = true;
     }
 
     public void SetJump()
     {
-        j = true;
+        _jumpRequested = true;
     }
     #endregion
 
