@@ -632,10 +632,10 @@ public class PlayerMove : Singleton<PlayerMove>
         Rigidbody.velocity = Vector3.zero;
         Rigidbody.AddForce(force, ForceMode.VelocityChange);
 
-        StartCoroutine(BouncingFE());
+        StartCoroutine(BouncingFromEnemy());
     }
 
-    IEnumerator BouncingFE()
+    IEnumerator BouncingFromEnemy()
     {
         CharacterBehaviorState.Instance.BouncingFromEnemy = true;
 
