@@ -11,10 +11,10 @@ public class FrameController : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(WAIT());
+        StartCoroutine(ShowPortraitAndFit());
     }
 
-    IEnumerator WAIT()
+    IEnumerator ShowPortraitAndFit()
     {
         string path = "Gnome";
 
