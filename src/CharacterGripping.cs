@@ -57,18 +57,18 @@ public class CharacterGripping : MonoBehaviour
         PlayerInput.OnHorizontalInputClick -= OnHorizontalInputClick;
     }
 
-    private void OnHorizontalInputClick(int i)
+    private void OnHorizontalInputClick(int direction)
     {
         if (!Singleton<CharacterBehaviorState>.Instance.Gripping)
             return;
 
         // A repeated push in the same direction is ignored while the rope still moves (squared
         // speed above 0.01), so holding one side cannot keep adding impulses.
-        if (((Direction?)i == _previousSwingDirection && _previousSwingDirection != null) && _ropeBottomRigidbody.velocity.sqrMagnitude > 0.01f)
+        if (((Direction?)direction == _previousSwingDirection && _previousSwingDirection != null) && _ropeBottomRigidbody.velocity.sqrMagnitude > 0.01f)
             return;
 
-        _previousSwingDirection = (Direction)i;
-        _ropeBottomRigidbody.AddRelativeForce(Vector3.right * i * _swingForce, ForceMode.Impulse);
+        _previousSwingDirection = (Direction)direction;
+        _ropeBottomRigidbody.AddRelativeForce(Vector3.right * direction * _swingForce, ForceMode.Impulse);
     }
 
     private void OnPlayerLanded()
