@@ -114,7 +114,7 @@ public class PlayerMove : Singleton<PlayerMove>
         _hitAnimationHash = Animator.StringToHash("Hit");
         _stunnedAnimationHash = Animator.StringToHash("Stunned");
         _leftDirectionHash = Animator.StringToHash("LeftDirection");
-        _iceSliding.SlidingAnimationHash = Animator.StringToHash("Sliding");
+        _iceSliding.SlidingAnimationHash = Animator.StringToHash(PlayerIceSliding.SlidingAnimationName);
         
         // Let's throw in this little bit of code here to make sure that our player has a floorChecks assigned - if they don't, we'll create one:
         if (!floorChecks)
