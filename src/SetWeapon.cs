@@ -26,10 +26,9 @@ public class SetWeapon : Singleton<SetWeapon>
             Destroy(AxeParent.GetChild(0).gameObject);
         if (SwordParent.childCount > 0)
             Destroy(SwordParent.GetChild(0).gameObject);
-        GameObject G;
         if (weapon == 0)
-            G = Instantiate(Axes[index], AxeParent);
+            Instantiate(Axes[index], AxeParent);
         if (weapon == 1)
-            G = Instantiate(Swords[index], SwordParent);
+            Instantiate(Swords[index], SwordParent);
     }
 }
