@@ -201,8 +201,7 @@ public class CharacterMelee : Singleton<CharacterMelee>
 
         Singleton<SoundController>.Instance.PlayMeleeAttack();
 
-        string animationName = CurrentPlayerMeleePunch.AnimationName;
-        Singleton<PlayerMeshReferences>.Instance.Animator.SetTrigger(animationName);
+        Singleton<PlayerMeshReferences>.Instance.Animator.SetTrigger(CurrentPlayerMeleePunch.AnimationName);
 
         // Restarting the combo timer on each attack keeps the combo alive while attacks stay
         // within _comboMaxTime of each other.

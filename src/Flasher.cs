@@ -55,7 +55,6 @@ public class Flasher : MonoBehaviour
 
     Color ColorLerp(Color c1, Color c2, float a)
     {
-        Color retC = new Color(Mathf.Lerp(c1.r, c2.r, a), Mathf.Lerp(c1.g, c2.g, a), Mathf.Lerp(c1.b, c2.b, a), Mathf.Lerp(c1.a, c2.a, a));
-        return retC;
+        return new Color(Mathf.Lerp(c1.r, c2.r, a), Mathf.Lerp(c1.g, c2.g, a), Mathf.Lerp(c1.b, c2.b, a), Mathf.Lerp(c1.a, c2.a, a));
     }
 }

@@ -127,9 +127,7 @@ public class PlayerInput : Singleton<PlayerInput>
 
         SetHorizontalInput(0);
 
-        CharacterMelee characterMelee = Singleton<CharacterMelee>.Instance;
-        
-        characterMelee.Attack();
+        Singleton<CharacterMelee>.Instance.Attack();
     }
 
     private void Update()
