@@ -42,12 +42,12 @@ public class UIWeaponScreen : MonoBehaviour
     private void OnEnable()
     {
         // Redraws the selected weapon whenever WeaponManager raises OnWeaponEquipped.
-        WeaponManager.OnWeaponEquipped += OnWeaponPurchased;
+        WeaponManager.OnWeaponEquipped += OnWeaponEquipped;
     }
 
     private void OnDisable()
     {
-        WeaponManager.OnWeaponEquipped -= OnWeaponPurchased;
+        WeaponManager.OnWeaponEquipped -= OnWeaponEquipped;
     }
 
     private void Start()
@@ -352,7 +352,7 @@ public class UIWeaponScreen : MonoBehaviour
     /// Redraws the selected weapon so its buttons and colours reflect the new purchase or equip
     /// state.
     /// </summary>
-    private void OnWeaponPurchased()
+    private void OnWeaponEquipped()
     {
         switch (_selectedWeaponType)
         {
