@@ -77,7 +77,7 @@ public class UIWeaponScreen : MonoBehaviour
         SetTabButtons(_axeTabButton);
         
         // Shows the equipped axe if the main weapon is an axe, otherwise the first axe.
-        ViewAxe((int)Singleton<WeaponManager>.Instance.MainWeaponEquippedType == (int)MainWeaponType.Axe ? Singleton<WeaponManager>.Instance.MainWeaponEquippedIndex : 0);
+        ViewAxe(Singleton<WeaponManager>.Instance.MainWeaponEquippedType == MainWeaponType.Axe ? Singleton<WeaponManager>.Instance.MainWeaponEquippedIndex : 0);
     }
     
     public void OpenSwordTab()
