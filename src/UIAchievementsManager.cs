@@ -96,35 +96,35 @@ public class UIAchievementsManager : Singleton < UIAchievementsManager >
     /// Each call replaces the listener on every unrewarded button, so a click pays once.
     /// </summary>
     public void InitAchievements() {
-        foreach ( var achievementsController in Singleton < AchievementsManager >.Instance.Achievements ) {
+        foreach ( var achievementPair in Singleton < AchievementsManager >.Instance.Achievements ) {
             // With progress hidden, the counter's whole parent object is turned off.
-            if ( achievementsController.Value.ShowProgress ) {
-                _uiAchievementsDictionary[achievementsController.Key].CountText.text =
-                    string.Format( CountTextFormat, achievementsController.Value.CurrentProgress,
-                        achievementsController.Value.GoalProgress );
+            if ( achievementPair.Value.ShowProgress ) {
+                _uiAchievementsDictionary[achievementPair.Key].CountText.text =
+                    string.Format( CountTextFormat, achievementPair.Value.CurrentProgress,
+                        achievementPair.Value.GoalProgress );
             }
             else {
-                _uiAchievementsDictionary[achievementsController.Key].CountText.
+                _uiAchievementsDictionary[achievementPair.Key].CountText.
                     transform.parent.gameObject.SetActive( false );
             }
             
 
 
-            _uiAchievementsDictionary[achievementsController.Key].RewardCountText.text = achievementsController.Value.
+            _uiAchievementsDictionary[achievementPair.Key].RewardCountText.text = achievementPair.Value.
                RewardCount.ToString();
             // The button is clickable once progress reaches the goal: 3/3 or 4/3 yes, 2/3 no.
-            _uiAchievementsDictionary[achievementsController.Key].TakeRewardButton.interactable = achievementsController.Value.CurrentProgress >= achievementsController.Value.GoalProgress;
+            _uiAchievementsDictionary[achievementPair.Key].TakeRewardButton.interactable = achievementPair.Value.CurrentProgress >= achievementPair.Value.GoalProgress;
 
             // Rewarded achievements lose the button and get no listener.
-            if ( achievementsController.Value.Rewarded ) {
-                _uiAchievementsDictionary[achievementsController.Key].TakeRewardButton.gameObject.SetActive(false);
+            if ( achievementPair.Value.Rewarded ) {
+                _uiAchievementsDictionary[achievementPair.Key].TakeRewardButton.gameObject.SetActive(false);
             }
             else {
                 // The local copy gives each lambda its own key, whatever the compiler's foreach
                 // capture rules.
-                KeyValuePair < AchievementsType, Achievement > achievement = achievementsController;
-                _uiAchievementsDictionary[achievementsController.Key].TakeRewardButton.onClick.RemoveAllListeners();
-                _uiAchievementsDictionary[achievementsController.Key].TakeRewardButton.onClick.AddListener(
+                KeyValuePair < AchievementsType, Achievement > achievement = achievementPair;
+                _uiAchievementsDictionary[achievementPair.Key].TakeRewardButton.onClick.RemoveAllListeners();
+                _uiAchievementsDictionary[achievementPair.Key].TakeRewardButton.onClick.AddListener(
                     () => TakeReward( achievement.Key ) );
             }
         }
