@@ -142,15 +142,15 @@ public class Inventory : Singleton<Inventory>
 	{
 		OnRunesRewarded(n);
 	}
-	void OnRunesRewarded(int i)
+	void OnRunesRewarded(int amount)
 	{
-		Runes += i;
+		Runes += amount;
 		PlayerPrefs.Save();
 	}
 
-	void OnCoinsRewarded(int i)
+	void OnCoinsRewarded(int amount)
 	{
-		Coins += i;
+		Coins += amount;
 		PlayerPrefs.Save();
 	}
 
