@@ -305,10 +305,10 @@ public class DailyQuestsManager : Singleton<DailyQuestsManager>
         {
             // Draws without replacement, so the three types are distinct; the enum needs at least
             // three values.
-            var index = dailyQuestsTypes[UnityEngine.Random.Range(0, dailyQuestsTypes.Count)];
-            dailyQuestsTypes.Remove(index);
+            var dailyQuestTypeId = dailyQuestsTypes[UnityEngine.Random.Range(0, dailyQuestsTypes.Count)];
+            dailyQuestsTypes.Remove(dailyQuestTypeId);
             string keyType = string.Format(CurrentDailyQuestDailyQuestsTypeIdPlayerPrefsFormat, i);
-            PlayerPrefs.SetInt(keyType, index);
+            PlayerPrefs.SetInt(keyType, dailyQuestTypeId);
             string key = string.Format(DailyQuestCurrentCountPlayerPrefsFormat, i);
             PlayerPrefs.SetInt(key, 0);
         }
