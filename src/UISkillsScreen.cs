@@ -121,9 +121,7 @@ public class UISkillsScreen : MonoBehaviour
 						throw new ArgumentOutOfRangeException("skill", skill, null);
 				}				
 
-				var resultString = string.Format(uiSkill.ValueFormat, val);
-
-				uiSkill.NextValue.text = resultString;
+				uiSkill.NextValue.text = string.Format(uiSkill.ValueFormat, val);
 			}
 			else
 			{

@@ -52,16 +52,12 @@ public class UIStartScreen : MonoBehaviour
     
     private void OnChangeLanguage(LanguageManager thisLanguageManager)
     {
-        var characterNameText = LanguageManager.Instance.GetTextValue(string.Format(CharacterNameLocalizedFormat, PlayerMeshManager.Instance.SelectedPlayerMeshIndex));
-
-        _characterNameText.text = characterNameText;
+        _characterNameText.text = LanguageManager.Instance.GetTextValue(string.Format(CharacterNameLocalizedFormat, PlayerMeshManager.Instance.SelectedPlayerMeshIndex));
     }
 
     private void OnPlayerMeshLoaded(PlayerMeshLoadedArgs playerMeshLoadedArgs)
     {
-        var characterNameText = LanguageManager.Instance.GetTextValue(string.Format(CharacterNameLocalizedFormat, playerMeshLoadedArgs.Index));
-
-        _characterNameText.text = characterNameText;        
+        _characterNameText.text = LanguageManager.Instance.GetTextValue(string.Format(CharacterNameLocalizedFormat, playerMeshLoadedArgs.Index));
     }
 
     public void PreviousPlayerMesh()
